@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behavior yet.
+/// </summary>
+public class ExecuteTimedLoop : MonoBehaviour
+{
+
+	void Start ()
+	{
+
+	}
+	
+	void Update ()
+	{
+
+	}
+}

@@ -1,0 +1,8 @@
+public class ObjectiveStatus
+{
+	public int completedIdxStar=0;
+
+	public bool hasNumericInfo=false;
+	public int numericValueTarget;
+	public int numericValueConquered;
+}

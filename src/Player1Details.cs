@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Player1Details:PlayerDetails
+{
+	public Player1Details()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Player2Details:PlayerDetails
+{
+	public Player2Details()
+	{
+	}
+}

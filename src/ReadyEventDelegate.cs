@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Called with the object that became ready.
+/// </summary>
+public delegate void ReadyEventDelegate(GameObject readyObject);

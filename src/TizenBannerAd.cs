@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so adding it to an object changes nothing.
+/// </summary>
+public class TizenBannerAd : MonoBehaviour
+{
+}

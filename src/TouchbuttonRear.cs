@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// While the button is touched, drives both track hinges backward, and frees them when the touch
+/// ends.
+/// </summary>
+public class TouchbuttonRear : MonoBehaviour 
+{
+	//Util para liberar o motor do esteira...
+	public HingeJoint2D jointTrackerFront;
+	public HingeJoint2D jointTrackerBack;
+	
+	private JointMotor2D motor;
+	
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Each touch over this GUITexture is handled, so one finger starts the motor and a lifted
+		// finger stops it.
+		if(Input.touchCount > 0)
+		{
+			for (int i = 0;  i < Input.touchCount; i++) 
+			{
+				if(GetComponent<GUITexture>().HitTest((Vector3)Input.GetTouch(i).position))
+				{
+					if(Input.GetTouch(i).phase == TouchPhase.Began)
+					{	
+						motor = new JointMotor2D();
+						motor.maxMotorTorque = 3000f;		
+						// Negative speed, opposite to the throttle button's 2000.
+						motor.motorSpeed = -2000f;
+						if(null != jointTrackerFront)
+						{
+							// JointMotor2D is a struct, so it is copied into the joint; later
+							// changes to motor do not reach the joints.
+							jointTrackerFront.motor = motor;
+							jointTrackerFront.useMotor = true;
+						}
+						if(null != jointTrackerBack)
+						{
+							jointTrackerBack.motor = motor;
+							jointTrackerBack.useMotor = true;
+						}
+					}
+					if(Input.GetTouch(i).phase == TouchPhase.Ended)
+					{
+						if(null != jointTrackerFront)
+						{
+							jointTrackerFront.useMotor = false;
+						}
+						if(null != jointTrackerBack)
+						{
+							jointTrackerBack.useMotor = false;
+						}
+					}
+				}
+			}
+		}
+	}
+}
