@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
 
-public abstract class IOnBreakListener : MonoBehaviour {
-  public abstract void OnBreak(GameObject objectBroken);
-}
 /// <summary>
 /// classe base de breakable
 /// </summary>

@@ -264,6 +264,8 @@ public static class GameData {
             LoadDecrypt <PartsAvaiable> (out _partsAvaiable, "wof_avaiableParts.dat");
 			GameData.Tracer.Write("GameData.LoadData() Loading PartsAvaiable(2P)...");
             LoadDecrypt <PartsAvaiable> (out _partsAvaiable2P, "wof_avaiableParts_2P.dat");
+			GameData.Tracer.Write("GameData.LoadData() Loading PartsAvaiable(Extra)...");
+            LoadDecrypt <PartsAvaiable> (out _partsAvaiableExtra, "wof_avaiableParts_extra.dat");
 			GameData.Tracer.Write("GameData.LoadData() Loading SceneLoaded...");
 	        Load <SceneLoaded> (out _sceneLoaded, "wof_data_sceneloaded.xml", true);
 			GameData.Tracer.Write("GameData.LoadData() Loading AlreadyDone...");
@@ -280,6 +282,7 @@ public static class GameData {
 	        _gameWords.AfterLoad();
 	        _partsAvaiable.AfterLoad();			
 			_partsAvaiable2P.AfterLoad();
+			_partsAvaiableExtra.AfterLoad();
 	        _sceneLoaded.AfterLoad();
 	        _alreadyDone.AfterLoad();
             _playerItems.AfterLoad();
@@ -1007,12 +1010,21 @@ public static class GameData {
 	#endregion
 }
 
-public class LevelScoreTemp : System.Collections.Generic.Dictionary <int, int> {
+public class LevelScoreTemp {
+    public LevelKey levelKey;
+    public LevelInfo levelInfo;
+    private Dictionary<int, int> scores = new Dictionary<int, int>();
     private const int DEFAULT_LEVEL_SCORE = -1;
+
+    public void Clear() {
+        levelKey = null;
+        levelInfo = null;
+        scores.Clear();
+    }
     
     private int LoadValueForKey(int key) {
         int retVal;
-        if(!this.TryGetValue(key, out retVal)) {
+        if(!scores.TryGetValue(key, out retVal)) {
             retVal = DEFAULT_LEVEL_SCORE;
         }
         return retVal;
@@ -1028,7 +1040,7 @@ public class LevelScoreTemp : System.Collections.Generic.Dictionary <int, int> {
     /// Set the score in persistent container local device for the entered key
     /// </summary>
     public void SetScoreForKey (int key, int points) {
-        this[key] = points;
+        scores[key] = points;
     }
     #endregion
     #region  Level Score Temp by UID LevelKey
@@ -1043,7 +1055,7 @@ public class LevelScoreTemp : System.Collections.Generic.Dictionary <int, int> {
     /// Set the score in persistent container local device for the entered levelKey
     /// </summary>
     public void SetScoreForLevelKey (LevelKey levelKey, int points) {
-        this[levelKey.GetUniqueKey()] = points;
+        scores[levelKey.GetUniqueKey()] = points;
     }
     #endregion
 }

@@ -144,7 +144,7 @@ public class LevelButton : TouchableObject {
 					// the advice for two seconds.
 					if (SceneManager.CanLoad (levelName)) {
 						var isItemAllowedToPlay = LevelAccessRules.CanOpenThisLevel (itemKey);
-						if (isItemAllowedToPlay == LevelAccessRules.Response.Allowed) {
+						if (isItemAllowedToPlay == LevelAccessRules.Response.AccessLibered) {
 							Debug.Log ("LEVEL LIBERADO");
 							_OpenLevelAction(levelName);
 						}else if(isItemAllowedToPlay == LevelAccessRules.Response.Denied_RequestCommercialSolution)

@@ -42,6 +42,7 @@ public class LevelController : MonoBehaviour
 		} else {
 			TurnOnCameraHelper();
 		}
+		GameEvents.instance.Trigger_OnLevelControllerStartMethodFinished();
 	}
 
 	private void PostTryAgainProcedure()

@@ -1,0 +1,10 @@
+namespace TelleVia.Background
+{
+    /// <summary>
+    /// Name of a deep sky prefab in PathTo.DeepSkyPrefabs; empty loads none.
+    /// </summary>
+    public enum DeepSkyName
+    {
+        empty = 0
+    }
+}

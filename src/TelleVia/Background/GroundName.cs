@@ -1,0 +1,10 @@
+namespace TelleVia.Background
+{
+    /// <summary>
+    /// Name of a ground prefab in PathTo.GroundPrefabs; empty loads none.
+    /// </summary>
+    public enum GroundName
+    {
+        empty = 0
+    }
+}

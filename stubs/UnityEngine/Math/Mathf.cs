@@ -1,0 +1,71 @@
+// Stand-in for the Unity engine (UnityEngine): Mathf, float math in degrees/radians as the engine has it.
+using System;
+
+namespace UnityEngine
+{
+	public struct Mathf
+	{
+		public const float PI = 3.1415927f;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Infinity = float.PositiveInfinity;
+		public const float Epsilon = float.Epsilon;
+
+		public static float Abs(float f) { return Math.Abs(f); }
+		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Tan(float f) { return (float)Math.Tan(f); }
+		public static float Acos(float f) { return (float)Math.Acos(f); }
+		public static float Atan(float f) { return (float)Math.Atan(f); }
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static int Max(int a, int b) { return a > b ? a : b; }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
+
+		// Unity's Sign answers 1 for 0.
+		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
+
+		// Math.Round rounds halves to even, as the engine does.
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+
+		public static float Clamp(float value, float min, float max)
+		{
+			if (value < min) return min;
+			if (value > max) return max;
+			return value;
+		}
+
+		public static int Clamp(int value, int min, int max)
+		{
+			if (value < min) return min;
+			if (value > max) return max;
+			return value;
+		}
+
+		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+
+		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
+
+		public static float InverseLerp(float from, float to, float value)
+		{
+			if (from == to) return 0f;
+			return Clamp01((value - from) / (to - from));
+		}
+
+		public static float MoveTowards(float current, float target, float maxDelta)
+		{
+			if (Math.Abs(target - current) <= maxDelta) return target;
+			return current + Sign(target - current) * maxDelta;
+		}
+
+		public static bool Approximately(float a, float b)
+		{
+			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
+		}
+	}
+}

@@ -1,0 +1,19 @@
+// Stand-in for the Unity engine (UnityEngine): Ray, an origin and a unit direction.
+namespace UnityEngine
+{
+	public struct Ray
+	{
+		Vector3 m_direction;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			this.origin = origin;
+			m_direction = direction.normalized;
+		}
+
+		public Vector3 origin { get; set; }
+		public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
+
+		public Vector3 GetPoint(float distance) { return origin + m_direction * distance; }
+	}
+}

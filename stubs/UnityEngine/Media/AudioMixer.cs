@@ -1,0 +1,26 @@
+// Stand-in for the Unity engine (UnityEngine.Audio): AudioMixer and AudioMixerGroup. The mixer keeps
+// the values set on it; nothing is mixed.
+using System.Collections.Generic;
+
+namespace UnityEngine.Audio
+{
+	public class AudioMixer : Object
+	{
+		readonly Dictionary<string, float> values = new Dictionary<string, float>();
+
+		public bool SetFloat(string name, float value)
+		{
+			values[name] = value;
+			return true;
+		}
+
+		public bool GetFloat(string name, out float value)
+		{
+			return values.TryGetValue(name, out value);
+		}
+	}
+
+	public class AudioMixerGroup : Object
+	{
+	}
+}
