@@ -7,12 +7,13 @@ public class ActivateRainOnSensor : MonoBehaviour
     public bool activate = true;
 
     /// <summary>
-    /// Uses the first RainFront in the scene and disables this component when there is none, which
-    /// also stops Update.
+    /// Without an inspector RainFront, uses the first active one in the scene; disables this
+    /// component when there is none, which also stops Update.
     /// </summary>
     void Start()
     {
-        rainFront = GameObject.FindObjectOfType<RainFront>();
+        if (rainFront == null)
+            rainFront = GameObject.FindObjectOfType<RainFront>();
 
         if (rainFront == null)
             enabled = false;

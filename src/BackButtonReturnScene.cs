@@ -53,9 +53,7 @@ public class BackButtonReturnScene : GUI_BASE
 	}
 	
 	private void Update(){
-		// GetKey fires every frame while Escape is held, so Action can run several times before
-		// the scene changes.
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 			Action();
 	}
 	

@@ -44,8 +44,11 @@ public class BreakableByAngle : BreakableBase
     if(null == otherBody) {
       return;
     }
-    // medição em módulo porque não quer fazer a lógica inversa.
-    angleCurrentMeasured = Mathf.Abs(otherBody.transform.rotation.z - this.gameObject.transform.rotation.z) * Mathf.Rad2Deg;
+    // medição em módulo porque não quer fazer a lógica inversa (graus, de 0 a 180).
+    angleCurrentMeasured = Mathf.Abs(otherBody.transform.eulerAngles.z - this.gameObject.transform.eulerAngles.z);
+    if(angleCurrentMeasured > 180f) {
+      angleCurrentMeasured = 360f - angleCurrentMeasured;
+    }
     if(angleCurrentMeasured  > angleMaxMeasured) {
       angleMaxMeasured = angleCurrentMeasured;
     }

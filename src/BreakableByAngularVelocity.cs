@@ -104,7 +104,7 @@ public class BreakableByAngularVelocity : BreakableBase
       throw new UnityException("BreakableByAngle precisa do [otherbody] com um RigidBody2D");
     }
     // The starting bend is subtracted later, so only the change in bend counts.
-    initialAngleDiff = Mathf.Abs(this.gameObject.transform.eulerAngles.z - otherBody.transform.eulerAngles.z);
+    initialAngleDiff = otherBody.transform.eulerAngles.z - this.gameObject.transform.eulerAngles.z;
   }
   
   /// <summary>

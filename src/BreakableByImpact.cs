@@ -134,6 +134,10 @@ public class BreakableByImpact : BreakableBase {
   /// </remarks>
   /// <param name="collision">Collision.</param>
   void OnCollisionEnter2D(Collision2D collision) {
+    // The engine sends collisions to disabled behaviours too; a disabled one waits to be enabled.
+    if(!enabled) {
+      return;
+    }
     // se nenhum objeto está na ignore list, todos os objetos vão colidir.
     // se esse objeto estiver na ignore list, qualquer dano dele será ignorado.
     if(_ignoredObjectsHash.Count > 0 && _ignoredObjectsHash.Contains(collision.gameObject)) {
@@ -220,13 +224,14 @@ public class BreakableByImpact : BreakableBase {
   /// Use nos casos que quebrar um objeto em dois. para passar a velocidade de um a outro.
   /// </remarks>
   protected override void BreakNow() {
-      // Velocity is passed on after the base break, which is a no-op once broken, but the transfer
-      // still repeats on every call.
+      // Velocity is passed on once, after the base break; later calls leave the pieces to physics.
+      if(flagBroken) {
+        return;
+      }
       base.BreakNow();
       foreach(Rigidbody2D body2d in tranferVelocityTo) {
         if(null != body2d) {
-          // Each target gets half the velocity stored in Update. That value is only updated when
-          // the list has more than one entry, so with a single target it stays zero.
+          // Each target gets half the velocity stored in Update.
           body2d.velocity = (beforeBreakVelocity/2) ;
           // Uses this body's live angular velocity, not the stored value.
           body2d.angularVelocity = body2D.angularVelocity/2;
@@ -306,7 +311,7 @@ public class BreakableByImpact : BreakableBase {
     base.Update();
     // Stops sampling once broken, so BreakNow transfers the velocity from the last frame before
     // the break.
-    if(tranferVelocityTo.Count  > 1 && !flagBroken) {
+    if(tranferVelocityTo.Count  > 0 && !flagBroken) {
       beforeBreakVelocity = body2D.velocity;
       beforeBreakAngularVelocity = body2D.angularVelocity;
     }

@@ -14,8 +14,7 @@ public class CarBraker : MonoBehaviourPhysic2D {
 
 	public bool breakMotor = false;
 	/// <summary>
-	/// Zero or less means no limit in the early check, though the counter check at the end still
-	/// disables after the first hit.
+	/// Zero or less means no limit.
 	/// </summary>
 	public int processMaxTimes = 3;
 
@@ -134,7 +133,7 @@ public class CarBraker : MonoBehaviourPhysic2D {
 
 				this.processTimes++;
 
-				if(this.processTimes >= this.processMaxTimes)
+				if(this.processMaxTimes > 0 && this.processTimes >= this.processMaxTimes)
 				{
 					this.enabled = false;
 

@@ -59,6 +59,14 @@ public abstract class CarConstructor : VehicleConstructor
         base.Update();
 	}
 
+    // Part versions are whole numbers kept as text: the longer one is the higher ("10" > "9").
+    protected static int CompareVersions(string a, string b)
+    {
+        a = a ?? string.Empty;
+        b = b ?? string.Empty;
+        return a.Length != b.Length ? a.Length.CompareTo(b.Length) : string.CompareOrdinal(a, b);
+    }
+
     //Com base nas partes disponiveis, imagina quais combinacoes podemos criar
     public override void SetVehicleParts(Dictionary<PartType, AvailablePartInfo> customParts)
     {
@@ -75,10 +83,8 @@ public abstract class CarConstructor : VehicleConstructor
                         break;
 
                     case PartType.WheelF:
-                        // This is an ordinal string comparison, not numeric: "10" sorts before
-                        // "9", so an offered "10" against a preset "9" blanks the wheel. An empty
-                        // slot later skips that part in phase 1.
-                        if(this.avaiableOrNothing && c.partVersion.CompareTo(this.partVersion_WheelFront) < 0)
+                        // An empty slot later skips that part in phase 1.
+                        if(this.avaiableOrNothing && CompareVersions(c.partVersion, this.partVersion_WheelFront) < 0)
                         {
                             this.partVersion_WheelFront = string.Empty;
                         }
@@ -88,7 +94,7 @@ public abstract class CarConstructor : VehicleConstructor
                         }
                         break;
                     case PartType.WheelB:
-                        if(this.avaiableOrNothing && c.partVersion.CompareTo(this.partVersion_WheelBack) < 0)
+                        if(this.avaiableOrNothing && CompareVersions(c.partVersion, this.partVersion_WheelBack) < 0)
                         {
                             this.partVersion_WheelBack = string.Empty;
                         }
@@ -98,7 +104,7 @@ public abstract class CarConstructor : VehicleConstructor
                         }
                         break;
                     case PartType.Glass:
-                        if(this.avaiableOrNothing && c.partVersion.CompareTo(this.partVersion_Glass) < 0)
+                        if(this.avaiableOrNothing && CompareVersions(c.partVersion, this.partVersion_Glass) < 0)
                         {
                             this.partVersion_Glass = string.Empty;
                         }
@@ -108,7 +114,7 @@ public abstract class CarConstructor : VehicleConstructor
                         }
                         break;
                     case PartType.Motor:
-                        if(this.avaiableOrNothing && c.partVersion.CompareTo(this.partVersion_Motor) < 0)
+                        if(this.avaiableOrNothing && CompareVersions(c.partVersion, this.partVersion_Motor) < 0)
                         {
                             this.partVersion_Motor = string.Empty;
                         }
@@ -118,7 +124,7 @@ public abstract class CarConstructor : VehicleConstructor
                         }
                         break;
 					case PartType.Escape:
-                        if(this.avaiableOrNothing && c.partVersion.CompareTo(this.partVersion_Escape) < 0)
+                        if(this.avaiableOrNothing && CompareVersions(c.partVersion, this.partVersion_Escape) < 0)
                         {
 							this.partVersion_Escape = string.Empty;
                         }

@@ -59,9 +59,8 @@ public class ChapterButton : TouchableObject {
 			}
 			else if(this.showRecordStyle==ShowRecordStyleEnum.Style2Percent)
 			{
-				// The denominator is max points times 3; for 135 that is 405, so 81 completed
-				// shows 20%. Integer truncation rounds down.
-				int percent=(int)(100*(pointsCount/(((this.customMaxPoints>0)?customMaxPoints:135)*3.0f)));
+				// Share of the max points; integer truncation rounds down.
+				int percent=(int)(100*(pointsCount/(((this.customMaxPoints>0)?customMaxPoints:135)*1.0f)));
 				this.textPoints.text=string.Format("{0}%",percent);
 				
 			}

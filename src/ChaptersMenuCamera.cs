@@ -83,7 +83,7 @@ public class ChaptersMenuCamera : CameraMenu_Base {
 			
 			foreach(GameObject o in activateOnChange)
 			{
-				if(o.activeInHierarchy)
+				if(o!=activeObject && o.activeInHierarchy)
 				{
 					o.SetActive(false);
 				}

@@ -496,8 +496,8 @@ public class Coruja : ISensorObserver
                 {
                     // While the game is paused, the start time is pushed forward by the unscaled
                     // frame time, so the sleep countdown on realtimeSinceStartup does not run
-                    // during the pause. Dividing by timeScale assumes it is nonzero.
-                    startime += Time.deltaTime * (1f / Time.timeScale);
+                    // during the pause.
+                    startime += Time.unscaledDeltaTime;
                     return;
                 }
 
@@ -691,7 +691,7 @@ public class Coruja : ISensorObserver
         {
             if (_passaro._elipontoAtual != null &&
                 other.gameObject == _passaro._elipontoAtual.gameObject &&
-                Vector3.Distance(other.gameObject.transform.position, _passaro._elipontoAtual.gameObject.transform.position) > 8.0f)
+                Vector3.Distance(_passaro.gameObject.transform.position, _passaro._elipontoAtual.gameObject.transform.position) > 8.0f)
             {
                 _passaro.voar.SetNoTarget();
                 _passaro._elipontoAtual = null;
@@ -855,7 +855,7 @@ public class Coruja : ISensorObserver
             {
                 // Same pause compensation as in EstadoParado, so the carry timer does not expire
                 // while paused.
-                startTimeFly += Time.deltaTime * (1f / Time.timeScale);
+                startTimeFly += Time.unscaledDeltaTime;
                 return;
             }
 
@@ -1210,7 +1210,7 @@ public class Coruja : ISensorObserver
             if (GameFlags.IsPaused)
             {
                 // Same pause compensation, so a tug does not fire right after unpausing.
-                ultimoPuxao += Time.deltaTime * ( 1f / Time.timeScale);
+                ultimoPuxao += Time.unscaledDeltaTime;
                 return;
             }
             if (Time.realtimeSinceStartup - ultimoPuxao >= _passaro.tempoEntrePuxoes)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ExitButton:TouchablePhaseFiltered
 {
-    public string DefaultLevel = "MainMenu";
+    public string DefaultLevel = "MainMenus";
 
 	public override void TouchingFiltered(TouchInfo touch)
 	{

@@ -75,7 +75,7 @@ public class GUI_CHAPTERSMENU : GUI_BASE
 	protected void Update () {
 		
 		// Escape always goes to the main menu, skipping onExitActions.
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
             Application.LoadLevel(GameRules.MainMenuScene);
 			return;

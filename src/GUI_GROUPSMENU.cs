@@ -83,9 +83,7 @@ public class GUI_GROUPSMENU : GUI_BASE {
 	
 	//GUI_LEVEL_MENU.Update
 	protected void Update () {
-		// GetKey fires on every frame the key is held, so the exit actions can run many times in
-		// one press.
-		if ( Input.GetKey(KeyCode.Escape) )
+		if ( Input.GetKeyDown(KeyCode.Escape) )
 		{
 			ActionGeneric.ExecuteAll(onExitActions);
 		}

@@ -31,10 +31,9 @@ public class JeepConstructor : CarConstructor {
 		foreach(AvailablePartInfo part in customParts.Values) {
 			switch(part.partType) {
 			case PartType.Support:
-				// With avaiableOrNothing, a support whose version sorts below the configured one
-				// is dropped entirely rather than downgraded. CompareTo is an ordinal-culture
-				// string compare, so "10" sorts before "9".
-				if(avaiableOrNothing && part.partVersion.CompareTo(this.partVersion_Support) < 0) {
+				// With avaiableOrNothing, a support whose version is below the configured one
+				// is dropped entirely rather than downgraded.
+				if(avaiableOrNothing && CompareVersions(part.partVersion, this.partVersion_Support) < 0) {
 					this.partVersion_Support = string.Empty; 
 				}
 				else {

@@ -37,8 +37,8 @@ public class KeepAngleBetween : MonoBehaviour {
 	void Update () {
       // Euler Z lies in 0..360, so 359 and 1 give a difference of 358 and not 2, which makes the
       // object snap.
-      angleDiff = Mathf.Abs(gameObject.transform.eulerAngles.z - other.transform.eulerAngles.z);
-      if(angleDiff+angleOffset > toleranceAngle) {
+      angleDiff = Mathf.Abs(gameObject.transform.eulerAngles.z - other.transform.eulerAngles.z - angleOffset);
+      if(angleDiff > toleranceAngle) {
         newEulerAngles.z = other.transform.eulerAngles.z + angleOffset;
         gameObject.transform.eulerAngles = newEulerAngles;
       }

@@ -1021,10 +1021,12 @@ public class LevelController : MonoBehaviour
 		// Mostrar informações na tela
 		gameMenu.OnFinish();
 
-		OnFinishLevelActions();
 		GameFlags.levelFinished = true;
 
 		GameEvents.instance.Trigger_OnFinishLevel( this.chronometer.Seconds );
+		// After the event: the objectives that report their star at the finish (time limit) are in
+		// the temporary score.
+		OnFinishLevelActions();
 	}
 
 	private void OnFail()

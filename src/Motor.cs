@@ -465,6 +465,7 @@ public class Motor : IMotor, IMotorStatus
         {
             foreach (HingeJoint2D tObj in _motor.Tractions)
             {
+                _motor.TractionON(tObj);
                 _motor.Reverse(tObj, _motor.currentTorqueFactor);
             }
 

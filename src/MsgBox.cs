@@ -33,7 +33,7 @@ public class MsgBox : MonoBehaviour
 
         // Hands this box to every button in the dialog, including inactive ones, since it gets
         // hidden right after.
-        var buttons = objectToShow.GetComponentsInChildren<MsgBoxButton>();
+        var buttons = objectToShow.GetComponentsInChildren<MsgBoxButton>(true);
         if (buttons != null)
         {
             foreach (var button in buttons)

@@ -170,6 +170,7 @@ public abstract class ObjectiveGeneric : MonoBehaviour
         if (!this.completedThisTime)
         {
             this.completedThisTime = true;
+            ExecuteOnCompleteCustomActions();
             Trigger_OnStatusChanged();
             GameEvents.instance.Trigger_OnObjectiveCompleted(this);
         }

@@ -35,7 +35,7 @@ public class PickupConstructor : CarConstructor {
 			case PartType.Fence:
 				// Same rule as the other models: with avaiableOrNothing a lower fence version
 				// removes the fence instead of downgrading it.
-				if(avaiableOrNothing && part.partVersion.CompareTo(this.partVersion_Fence) < 0) {
+				if(avaiableOrNothing && CompareVersions(part.partVersion, this.partVersion_Fence) < 0) {
 					this.partVersion_Fence = string.Empty; 
 				}
 				else {

@@ -11,9 +11,8 @@ public class RandomObjects : MonoBehaviour
 
 	void Start ()
 	{
-		// The int Range upper bound is excluded, so the last entry is picked only through the bump
-		// below; with one entry the range is empty and returns 0.
-		int idx = Random.Range (0, objectsRandom.Count - 1);
+		// The int Range upper bound is excluded, so Count lets every entry be picked.
+		int idx = Random.Range (0, objectsRandom.Count);
 		// Avoids showing the same index as the last instance by moving to the next one, wrapping
 		// to 0.
 		if (RandomObjects.lastIdx == idx) {

@@ -169,17 +169,20 @@ public static class SceneManager
         LoadPreviousScene(null);
     }
 
-    /// <summary>
-    /// The history is never trimmed, so going "back" adds a new entry; two back calls in a row
-    /// return to the scene you left.
-    /// </summary>
     public static void LoadPreviousScene(string orDefaultLevelName)
     {
         string previousScene = GetPreviousSceneName();
 
         if (!string.IsNullOrEmpty(previousScene))
         {
-            LoadScene(previousScene);
+            if (LoadScene(previousScene))
+            {
+                lock (scenesLoadedSequence)
+                {
+                    //Voltando: sai a cena atual e a entrada anterior, que o LoadScene repetiu no fim.
+                    scenesLoadedSequence.RemoveRange(scenesLoadedSequence.Count - 3, 2);
+                }
+            }
         }
         else if (!string.IsNullOrEmpty(orDefaultLevelName))
         {

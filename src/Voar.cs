@@ -419,6 +419,7 @@ public class Voar : MonoBehaviourPhysic2D
     {
         _currentVelocityY = body2D.velocity.y;
 
+        targetY = GetWorldTargetPosition().y;
         dst_x = passaroPatas.transform.position.x - targetX;
         dst_y = passaroPatas.transform.position.y - targetY;
 

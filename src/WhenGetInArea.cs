@@ -53,8 +53,9 @@ public class WhenGetInArea : MonoBehaviour
 
     public void OnTriggerEnter2D(Collider2D collider)
     {
-        // Only the exact target GameObject counts; colliders on its children do not.
-        if (collider.gameObject == target)
+        // Only the exact target GameObject counts; colliders on its children do not. Unity sends
+        // trigger messages to a disabled script too, so a closed cycle checks enabled.
+        if (enabled && collider.gameObject == target)
         {
             Debug.Log("WhenGetInArea: Target ENTROU");
             EnableObjects(true);
@@ -63,7 +64,7 @@ public class WhenGetInArea : MonoBehaviour
 
     public void OnTriggerExit2D(Collider2D collider)
     {
-        if (collider.gameObject == target)
+        if (enabled && collider.gameObject == target)
         {
             Debug.Log("WhenGetInArea: Target SAIU"); 
             // On exit the state is swapped back: enableObjects are turned off and disableObjects
@@ -72,11 +73,8 @@ public class WhenGetInArea : MonoBehaviour
             if (justOnce)
             {
                 Debug.Log("WhenGetInArea: CICLO FECHADO");
-                // Disabling the script does not stop Unity from sending trigger messages to it, so
-                // the area stays active unless the object is destroyed.
+                // The handlers check enabled, so this closes the cycle even if the object is kept.
                 this.enabled = false;
-                // Runs on every exit when justOnce is true, which in practice is only the first
-                // exit unless the object is kept.
                 foreach (GameObject obj in destroyOnExit)
                 {
                     Object.Destroy(obj);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -20,10 +21,23 @@ public abstract class GameTestBase : IDisposable
 		Directory.CreateDirectory(DataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		EngineHost.Reset();
-		foreach (Type type in new[] { typeof(GameData), typeof(GameFlags), typeof(GameEvents), typeof(SceneManager), typeof(PresentationEvents) })
+		foreach (Type type in new[] { typeof(GameData), typeof(GameFlags), typeof(GameEvents), typeof(SceneManager), typeof(PresentationEvents), typeof(GameGlobalValues) })
 		{
-			type.TypeInitializer?.Invoke(null, null);
+			RunTypeInitializer(type);
 		}
+	}
+
+	/// <summary>Runs a type's static initializer again (a new start of the program for that type);
+	/// TypeInitializer.Invoke does nothing once the runtime has run it, a call does.</summary>
+	protected static void RunTypeInitializer(Type type)
+	{
+		if (type.TypeInitializer == null)
+			return;
+		DynamicMethod rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
+		ILGenerator il = rerun.GetILGenerator();
+		il.Emit(OpCodes.Call, type.TypeInitializer);
+		il.Emit(OpCodes.Ret);
+		rerun.Invoke(null, null);
 	}
 
 	public void Dispose()

@@ -53,6 +53,7 @@ namespace UnityEngine
 			Application.loadedLevelName = "";
 			Application.targetFrameRate = -1;
 			Time.Reset();
+			Random.Seed(0);
 			MediaReset();
 			PhysicsReset();
 			LibsReset();
@@ -135,6 +136,7 @@ namespace UnityEngine
 		{
 			Time.BeginFrame(dt);
 			MediaBeginFrame();
+			DestroyMarked(); // asked between frames (e.g. in Awake while a scene loads): gone before Start
 			foreach (MonoBehaviour b in Behaviours())
 			{
 				if (!b.started && b.enabledOn && !b.destroyed)
@@ -166,10 +168,7 @@ namespace UnityEngine
 			CallRunning("LateUpdate");
 			CallRunning("OnGUI");
 			MediaEndFrame();
-			for (int i = 0; i < toDestroy.Count; i++)
-				DestroyNow(toDestroy[i]);
-			toDestroy.Clear();
-			objects.RemoveAll(go => go.destroyed);
+			DestroyMarked();
 			if (pendingScene != null)
 			{
 				string name = pendingScene;
@@ -233,6 +232,14 @@ namespace UnityEngine
 		{
 			Object asset;
 			return prefabs.TryGetValue(path, out asset) ? asset : null;
+		}
+
+		static void DestroyMarked()
+		{
+			for (int i = 0; i < toDestroy.Count; i++)
+				DestroyNow(toDestroy[i]);
+			toDestroy.Clear();
+			objects.RemoveAll(go => go.destroyed);
 		}
 
 		internal static void MarkForDestroy(Object obj)

@@ -6,9 +6,8 @@ namespace UnityEngine
 	public struct Mathf
 	{
 		public const float PI = 3.1415927f;
-		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
+		public const float Deg2Rad = 0.017453292f;
+		public const float Rad2Deg = 57.29578f;
 		public const float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return Math.Abs(f); }
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 
 		// Unity's Sign answers 1 for 0.
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
@@ -40,13 +38,6 @@ namespace UnityEngine
 			return value;
 		}
 
-		public static int Clamp(int value, int min, int max)
-		{
-			if (value < min) return min;
-			if (value > max) return max;
-			return value;
-		}
-
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
@@ -55,12 +46,6 @@ namespace UnityEngine
 		{
 			if (from == to) return 0f;
 			return Clamp01((value - from) / (to - from));
-		}
-
-		public static float MoveTowards(float current, float target, float maxDelta)
-		{
-			if (Math.Abs(target - current) <= maxDelta) return target;
-			return current + Sign(target - current) * maxDelta;
 		}
 
 		public static bool Approximately(float a, float b)

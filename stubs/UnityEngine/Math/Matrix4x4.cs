@@ -54,13 +54,5 @@ namespace UnityEngine
 				m30 = r[12], m31 = r[13], m32 = r[14], m33 = r[15],
 			};
 		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 p)
-		{
-			return new Vector3(
-				m00 * p.x + m01 * p.y + m02 * p.z + m03,
-				m10 * p.x + m11 * p.y + m12 * p.z + m13,
-				m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
 	}
 }

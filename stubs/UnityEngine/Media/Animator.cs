@@ -6,13 +6,14 @@ namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		// Replaced, never changed in place, so an Instantiate copy does not share it.
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
 
 		public float speed { get; set; } = 1f;
 
 		public void SetBool(string name, bool value)
 		{
-			parameters[name] = value;
+			Set(name, value);
 		}
 
 		/// <summary>Also answers a trigger: true once SetTrigger was called.</summary>
@@ -24,7 +25,7 @@ namespace UnityEngine
 
 		public void SetInteger(string name, int value)
 		{
-			parameters[name] = value;
+			Set(name, value);
 		}
 
 		public int GetInteger(string name)
@@ -35,7 +36,14 @@ namespace UnityEngine
 
 		public void SetTrigger(string name)
 		{
-			parameters[name] = true;
+			Set(name, true);
+		}
+
+		void Set(string name, object value)
+		{
+			Dictionary<string, object> copy = new Dictionary<string, object>(parameters);
+			copy[name] = value;
+			parameters = copy;
 		}
 	}
 }

@@ -8,7 +8,8 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material _material;
-		readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
+		// Replaced, never changed in place, so an Instantiate copy does not share it.
+		Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 
 		public bool enabled { get; set; } = true;
 		public int sortingLayerID { get; set; }
@@ -46,9 +47,7 @@ namespace UnityEngine
 
 		public void SetPropertyBlock(MaterialPropertyBlock properties)
 		{
-			_colors.Clear();
-			foreach (KeyValuePair<string, Color> pair in properties.colors)
-				_colors[pair.Key] = pair.Value;
+			_colors = new Dictionary<string, Color>(properties.colors);
 		}
 	}
 
