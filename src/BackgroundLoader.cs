@@ -60,6 +60,7 @@ public class BackgroundLoader : ManagedLoad<BackgroundLoader>
 
     void Awake()
     {
+        Awake_Managed();
     }
 
     private void LoadBackgroundObjects()

@@ -136,7 +136,7 @@ public class CameraEffect : MonoBehaviourPhysic2D {
 		} else if (Time.timeScale == 0) {
 			// While paused the zoom moves back and forth between pausedFieldOfViewMax and
 			// pausedFieldOfViewMin; the 2-degree margin sets where it turns back.
-			if (aproximando && Camera.main.fieldOfView>pausedFieldOfViewMin+2) {
+			if (aproximando && _camera.fieldOfView>pausedFieldOfViewMin+2) {
 				fieldOfView = pausedFieldOfViewMin;
 				lerp = 0.25f;
 				aproximando = true;

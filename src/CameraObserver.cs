@@ -177,8 +177,8 @@ public class CameraObserver : CameraBehaviorBase {
                 if (this.touchToSkip) {
                     if (this.HasAnyUserInteraction()) {
                         int lastIndex = points.Count - 1;
-                        // Skip jumps straight to the last point; if already on it, or it cannot be
-                        // assumed, the tour ends.
+                        // Skip jumps straight to the last point; on the last point a touch changes
+                        // nothing and the tour ends after its observeTime.
                         if (currentIndex != lastIndex && !TryAssumePoint(lastIndex)) { OnFinish();  }
                     }
                 }   

@@ -32,7 +32,9 @@ public class ChangeScaleEffect : MonoBehaviour {
     }
 
 	void Start () {
-        this.InitializeFactors();
+        // With recalcOnEnable, OnEnable has already initialized them on this first activation.
+        if (!this.recalcOnEnable)
+            this.InitializeFactors();
 	}
 
     void OnEnable()

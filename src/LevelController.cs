@@ -602,7 +602,7 @@ public class LevelController : MonoBehaviour
 		if ( vehicleShowIndex < vehiclesCreated.Count ) {
 			Vehicle v = vehiclesCreated[ vehicleShowIndex ];
 			TurnOnCameraShowNewParts( v );
-			GameData.SavePartsAvaiable();
+			GameData.SavePartsAvaiable( Module );
 			return true;
 		}
 		return false;

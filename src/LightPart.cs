@@ -18,15 +18,16 @@ public class LightPart : CarPart {
 		base.Awake ();
 
 		this.renderer = this.gameObject.GetComponent<Renderer>();
+
+		// The period is applied only after the level controller finishes Start, when DayPeriod is
+		// known. Subscribed in Awake: the vehicle's parts are made during that Start and their own
+		// Start comes after the event.
+		GameEvents.instance.OnLevelControllerStartMethodFinished += OnLevelControllerStartFinished;
 	}
 	
 	override protected void Start ()
 	{
 		base.Start();
-
-		// The period is applied only after the level controller finishes Start, when DayPeriod is
-		// known.
-		GameEvents.instance.OnLevelControllerStartMethodFinished += OnLevelControllerStartFinished;
 	}
 
 	/// <summary>

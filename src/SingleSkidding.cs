@@ -86,8 +86,7 @@ public class SingleSkidding : MonoBehaviourPhysic2D
         {
             throw new UnityException("O script [SingleSkidding] deve ter associado uma RODA com circle collider 2D");
         }
-        // The radius is scaled by this object's x scale, not the wheel's.
-        this.WheelRadius = cicleCol.radius * transform.localScale.x;
+        this.WheelRadius = cicleCol.radius * wheelObject.transform.localScale.x;
     }
     
     void OnCollisionEnter2D(Collision2D collision)

@@ -1,7 +1,51 @@
 using System;
 using EVRERA.Touching;
+using TelleVia.Entities.Joystick;
 using UnityEngine;
 using Xunit;
+
+/// <summary>The level objects a joystick works with (call inside EngineHost.Build): the touch provider,
+/// a LevelController (disabled: only the Player1Details it holds, with the pilot, is read), the
+/// joystick and its camera, 10 units in front of the origin.</summary>
+public static class TouchLevel
+{
+	public static T Build<T>(Pilot pilot) where T : IJoystick
+	{
+		new GameObject("Touches").AddComponent<UniqueTouchProvider>().ignoreInitialFrames = 0;
+		GameObject level = new GameObject("Level");
+		LevelController controller = level.AddComponent<LevelController>();
+		controller.enabled = false;
+		controller.player1Details = level.AddComponent<Player1Details>();
+		controller.player1Details.pilot = pilot;
+		T joystick = new GameObject("Joystick").AddComponent<T>();
+		joystick.enabled = false;
+		Joystick_1_TwoHands touch = joystick as Joystick_1_TwoHands;
+		if (touch != null)
+			touch.textureReverse = touch.textureBrake = touch.textureAccelerate = touch.textureTurbo = new Texture2D[2];
+		GameObject camera = new GameObject("Camera");
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+		joystick.playerCamera = camera.AddComponent<Camera>();
+		return joystick;
+	}
+
+	/// <summary>As LevelController's Step_8: the joystick enabled, handed the pilot, waiting for input.</summary>
+	public static void HandPilot(IJoystick joystick, Pilot pilot)
+	{
+		joystick.enabled = true;
+		joystick.ResetFirstUsage();
+		joystick.SetPilot(pilot);
+		joystick.StandBy();
+	}
+
+	/// <summary>Fingers on the screen (pixels, origin bottom-left).</summary>
+	public static void Touch(TouchPhase phase, params Vector2[] points)
+	{
+		Touch[] touches = new Touch[points.Length];
+		for (int i = 0; i < points.Length; i++)
+			touches[i] = new Touch { fingerId = i, position = points[i], phase = phase };
+		EngineHost.SetTouches(touches);
+	}
+}
 
 /// <summary>J08: the joysticks, the pilot, the vehicle and the motor end in the wheel joints' motors.</summary>
 public class DrivingTests : GameTestBase
@@ -12,43 +56,38 @@ public class DrivingTests : GameTestBase
 	Motor motor;
 	HingeJoint2D back, front;
 
-	/// <summary>A level's objects (touch provider, pilot, jeep constructor, a joystick of type T), the
-	/// jeep built, then the joystick handed the pilot as LevelController's Step_8 does.</summary>
-	T Level<T>(Action<GameObject> pilotParts = null) where T : IJoystick
+	/// <summary>A level's objects (pilot, jeep constructor, TouchLevel with a joystick of type T), the
+	/// jeep built, then the joystick handed the pilot.</summary>
+	T Level<T>(Action<GameObject> pilotParts = null, Action<VehicleCustomButtons> buttons = null) where T : IJoystick
 	{
 		VehicleParts.Register();
+		if (buttons != null)
+			EngineHost.Prefab(VehicleParts.Path + VehicleParts.Root, go =>
+			{
+				Vehicle root = go.AddComponent<Vehicle>();
+				root.enabled = false;
+				buttons(root.customButtons = go.AddComponent<VehicleCustomButtons>());
+			});
 		T joystick = null;
 		EngineHost.Build(() =>
 		{
-			new GameObject("Touches").AddComponent<UniqueTouchProvider>().ignoreInitialFrames = 0;
 			pilot = VehicleParts.AddPilot(new GameObject("Pilot"));
 			if (pilotParts != null)
 				pilotParts(pilot.gameObject);
 			VehicleParts.AddConstructor(new GameObject("Constructor"), pilot).constructOnStart = true;
-			joystick = new GameObject("Joystick").AddComponent<T>();
-			joystick.enabled = false;
-			Joystick_1_TwoHands touch = joystick as Joystick_1_TwoHands;
-			if (touch != null)
-				touch.textureReverse = touch.textureBrake = touch.textureAccelerate = touch.textureTurbo = new Texture2D[2];
+			joystick = TouchLevel.Build<T>(pilot);
 		});
 		EngineHost.Frames(2);
 		motor = (Motor)pilot.vehicle.motor;
 		back = pilot.vehicle.wheelBack.GetComponent<HingeJoint2D>();
 		front = pilot.vehicle.wheelFront.GetComponent<HingeJoint2D>();
-		joystick.playerCamera = new GameObject("Camera").AddComponent<Camera>();
-		joystick.enabled = true;
-		joystick.ResetFirstUsage();
-		joystick.SetPilot(pilot);
-		joystick.StandBy();
+		TouchLevel.HandPilot(joystick, pilot);
 		return joystick;
 	}
 
 	static void Touch(params Vector2[] points)
 	{
-		Touch[] touches = new Touch[points.Length];
-		for (int i = 0; i < points.Length; i++)
-			touches[i] = new Touch { fingerId = i, position = points[i], phase = TouchPhase.Stationary };
-		EngineHost.SetTouches(touches);
+		TouchLevel.Touch(TouchPhase.Stationary, points);
 	}
 
 	[Fact]
@@ -89,6 +128,29 @@ public class DrivingTests : GameTestBase
 	}
 
 	[Fact]
+	public void VehicleCustomButtonsMoveTheTouchRegions()
+	{
+		Level<Joystick_1_TwoHands>(buttons: custom =>
+		{
+			custom.region2Start = 0.4f;
+			custom.region3Start = 0.9f;
+			custom.horizontalCut1 = 0.35f;
+			custom.horizontalCut2 = 0.6f;
+			custom.horizontalCutBrake = 0.2f;
+		});
+
+		Touch(Accelerate);
+		EngineHost.Frames(10);
+		Assert.True(front.useMotor);
+		Assert.Equal(0f, back.motor.motorSpeed);
+
+		Touch(new Vector2(760, 50));
+		EngineHost.Frames(10);
+		Assert.False(front.useMotor);
+		Assert.Equal(800f, back.motor.motorSpeed);
+	}
+
+	[Fact]
 	public void UsbJoystickReadsTheAxisAndButtons()
 	{
 		Level<JoystickUSB>();
@@ -117,6 +179,7 @@ public class DrivingTests : GameTestBase
 		Assert.True(chassi.backDoor.isOpen);
 		Assert.Equal(90f, chassi.backDoor.transform.localEulerAngles.z, 3);
 		Assert.True(chassi.frontLight.GetComponent<Renderer>().enabled);
+		Assert.True(chassi.farol.light.enabled);
 		Assert.True(chassi.hornEffect.isPlaying);
 	}
 
@@ -208,12 +271,12 @@ public class DrivingTests : GameTestBase
 			button.GetField("jointTrackerFront").SetValue(c, trackFront);
 			button.GetField("jointTrackerBack").SetValue(c, trackBack);
 		});
-		EngineHost.SetTouches(new Touch { position = new Vector2(400, 240), phase = TouchPhase.Began });
+		TouchLevel.Touch(TouchPhase.Began, new Vector2(400, 240));
 		EngineHost.Frames(2);
 		Assert.True(trackFront.useMotor && trackBack.useMotor);
 		Assert.Equal(speed, trackBack.motor.motorSpeed);
 
-		EngineHost.SetTouches(new Touch { position = new Vector2(400, 240), phase = TouchPhase.Ended });
+		TouchLevel.Touch(TouchPhase.Ended, new Vector2(400, 240));
 		EngineHost.Frame();
 		Assert.False(trackFront.useMotor || trackBack.useMotor);
 	}

@@ -95,6 +95,7 @@ public static class LevelScene
 
 	static void Build(Func<GameObject, ObjectiveGeneric> objective2, Func<GameObject, ObjectiveGeneric> objective3, Action extra)
 	{
+		new GameObject("Touches").AddComponent<EVRERA.Touching.UniqueTouchProvider>();
 		if (extra != null)
 			extra();
 		GameObject cam = new GameObject("MainCamera");
@@ -193,8 +194,9 @@ public static class LevelScene
 		Menu.buttonSizeApparent_NextLevel = new Rect(700, 400, 60, 60);
 		Paused.buttonSizeApparent_Resume = new Rect(300, 200, 60, 60);
 		Paused.buttonSizeApparent_TryAgain = new Rect(400, 200, 60, 60);
-		Paused.buttonSizeApparent_Exit = new Rect(500, 200, 60, 60);
-		Paused.buttonSizeApparent_Audio = new Rect(600, 200, 60, 60);
+		// Exit and audio slide in to the left margin (10).
+		Paused.buttonSizeApparent_Exit = new Rect(10, 300, 60, 60);
+		Paused.buttonSizeApparent_Audio = new Rect(10, 380, 60, 60);
 	}
 
 	/// <summary>Runs frames until the controls are ready (the intro camera tour is over).</summary>

@@ -39,6 +39,15 @@ public class LevelScriptingTests : GameTestBase
 		return go.AddComponent<Collider2D>();
 	}
 
+	/// <summary>True while the file it asks for is absent.</summary>
+	static ICondition Absent(GameObject go)
+	{
+		FileExistsCondition absent = go.AddComponent<FileExistsCondition>();
+		absent.fileName = "absent.dat";
+		absent.InvertLogic = true;
+		return absent;
+	}
+
 	/// <summary>The chassis hits a trigger stone: its OnCollideTrigger shows the bridge and runs an
 	/// ActionOnConditionExecute whose ConditionsChecker asks a FileExistsCondition; that starts an
 	/// ActionTimer which, a second later, enables the bridge's motor and plays the sound.</summary>
@@ -91,7 +100,7 @@ public class LevelScriptingTests : GameTestBase
 
 	/// <summary>Each kind of trigger runs the actions it holds once on its own event (touch, key, input
 	/// button, enable, disable, distance, camera-observer and joystick events, a message sent by the
-	/// SendMessage snippet, a condition on awake), and not before it.</summary>
+	/// SendMessage and SendMsgOnCondition snippets, a condition on awake), and not before it.</summary>
 	[Theory]
 	[InlineData("touch")]
 	[InlineData("touch filtered")]
@@ -104,6 +113,7 @@ public class LevelScriptingTests : GameTestBase
 	[InlineData("camera observer done")]
 	[InlineData("joystick first use")]
 	[InlineData("message")]
+	[InlineData("message on condition")]
 	[InlineData("condition")]
 	public void EachTriggerRunsTheActionsItHoldsOnceOnItsEvent(string trigger)
 	{
@@ -167,14 +177,22 @@ public class LevelScriptingTests : GameTestBase
 					send.onEnable = true;
 					send.messages.AddRange(new[] { "close", "open" });
 					break;
+				case "message on condition":
+					OnMessageExecute onSent = host.AddComponent<OnMessageExecute>();
+					onSent.requiredMessage = "open";
+					onSent.actions.Add(act);
+					other = new GameObject("Sender");
+					other.SetActive(false);
+					SendMsgOnCondition sendIf = other.AddComponent<SendMsgOnCondition>();
+					sendIf.onEnable = true;
+					sendIf.sendMessage = "open";
+					sendIf.condition = Absent(other);
+					break;
 				case "condition":
 					host.SetActive(false);
 					OnConditionExecute onCondition = host.AddComponent<OnConditionExecute>();
 					onCondition.checkOnAwake = true;
-					FileExistsCondition absent = host.AddComponent<FileExistsCondition>();
-					absent.fileName = "absent.dat";
-					absent.InvertLogic = true;
-					onCondition.condition = absent;
+					onCondition.condition = Absent(host);
 					onCondition.actions.Add(act);
 					break;
 			}
@@ -200,7 +218,8 @@ public class LevelScriptingTests : GameTestBase
 				GameEvents.instance.Trigger_OnCameraObserverDone(PlayerNumber.Player2);
 				break;
 			case "joystick first use": GameEvents.instance.Trigger_OnJoystickFirstUsage(null); break;
-			case "message": other.SetActive(true); break;
+			case "message":
+			case "message on condition": other.SetActive(true); break;
 			case "condition": host.SetActive(true); break;
 		}
 		EngineHost.Frame();

@@ -339,7 +339,7 @@ public class PhysicsZoneTests : GameTestBase
 		Assert.Equal(gravity, Physics2D.gravity);
 	}
 
-	/// <summary>A lift (PositioningHeight) enabled by the level: its bodies lose gravity and turn
+	/// <summary>A lift (PositioningHeight) enabled by the level's ActionEnableBehavior: its bodies lose gravity and turn
 	/// kinematic, move up by change_Height over frames (DOWN in the inspector is flipped to UP on the
 	/// first run), then it tells OnPositioningDone, turns off and gives the bodies their physics back.</summary>
 	[Fact]
@@ -366,7 +366,9 @@ public class PhysicsZoneTests : GameTestBase
 		EngineHost.Frames(3);
 		Assert.Equal(0f, platform.transform.position.y);
 
-		lift.enabled = true;
+		ActionEnableBehavior start = new GameObject("Start").AddComponent<ActionEnableBehavior>();
+		start.behaviors.Add(lift);
+		start.Execute();
 		EngineHost.Frames(15);
 		Assert.InRange(platform.transform.position.y, 0.4f, 0.6f);
 		Assert.True(platform.isKinematic && crate.isKinematic && crate.gravityScale == 0f);

@@ -7,7 +7,10 @@ using Xunit;
 /// Resources/Entities/Vehicles/Parts/Jeep/: the root "JeepRoot" (a disabled Vehicle) and, per version
 /// v, "JeepChassi{v}" (rear traction, brakes, hand brake, a brake light), "JeepWheelB{v}",
 /// "JeepWheelF{v}", "JeepMotor{v}" (starts on wake, one turbo, overheats through ForcingMotor),
-/// "JeepEscape{v}" and "JeepGlass{v}". A level scene holds a constructor made by AddConstructor.
+/// "JeepEscape{v}" and "JeepGlass{v}". The chassis holds a back door with its touch button (a 3D
+/// collider at the chassis' origin), front light, headlight (Farol), horn and a balancer. A level
+/// scene holds a constructor made by AddConstructor (the pilot's vehicle once LevelController or
+/// constructOnStart builds it).
 /// </summary>
 public static class VehicleParts
 {
@@ -69,6 +72,21 @@ public static class VehicleParts
 		chassi.frontLight = Lamp(go, "FrontLight");
 		chassi.backDoor = Child(go, "BackDoor").AddComponent<Door>();
 		chassi.hornEffect = go.AddComponent<AudioSource>();
+		chassi.farol = Child(go, "Farol").AddComponent<Farol>();
+		chassi.farol.light = chassi.farol.gameObject.AddComponent<Light>();
+		chassi.farol.light.enabled = false;
+		GameObject doorButton = Child(go, "BackDoorButton");
+		doorButton.AddComponent<Collider>();
+		BackDoorButton button = doorButton.AddComponent<BackDoorButton>();
+		button.door = chassi.backDoor;
+		button.chassi = chassi;
+		GameObject balancer = Child(go, "Balancer", new Vector3(0f, -0.3f, 0f));
+		balancer.AddComponent<Rigidbody2D>();
+		balancer.AddComponent<CircleCollider2D>();
+		HingeJoint2D balancerJoint = balancer.AddComponent<HingeJoint2D>();
+		balancerJoint.connectedBody = go.GetComponent<Rigidbody2D>();
+		chassi.balancer = balancer.AddComponent<Balancer>();
+		chassi.balancer.joint = balancerJoint;
 	}
 
 	static LightPart Lamp(GameObject chassi, string name)
@@ -246,5 +264,56 @@ public class VehicleTests : GameTestBase
 		constructor.partVersion_Chassi = chassi;
 
 		Assert.Throws<UnityException>(() => constructor.CreateVehicle());
+	}
+
+	[Fact]
+	public void BackDoorButtonTouchedByTheDriverOpensAndClosesTheDoor()
+	{
+		VehicleParts.Register();
+		Pilot pilot = null;
+		Joystick_1_TwoHands joystick = null;
+		EngineHost.Build(() =>
+		{
+			pilot = VehicleParts.AddPilot(new GameObject("Pilot"));
+			VehicleParts.AddConstructor(new GameObject("Constructor"), pilot).constructOnStart = true;
+			joystick = TouchLevel.Build<Joystick_1_TwoHands>(pilot);
+		});
+		EngineHost.Frame();
+		TouchLevel.HandPilot(joystick, pilot);
+		joystick.Enable();
+		EngineHost.Frames(30);
+		Door door = pilot.vehicle.chassi.backDoor;
+
+		TouchLevel.Touch(TouchPhase.Began, new Vector2(400, 240));
+		EngineHost.Frames(2);
+		Assert.True(door.isOpen);
+		EngineHost.Frames(30);
+		Assert.False(door.isOpen);
+		Assert.Equal(0f, door.transform.localEulerAngles.z, 3);
+	}
+
+	[Fact]
+	public void ChangeVehicleActionMovesTheBuiltVehiclesBalancer()
+	{
+		VehicleParts.Register();
+		GameObject trigger = null;
+		EngineHost.Build(() =>
+		{
+			VehicleParts.AddConstructor(new GameObject("Constructor")).constructOnStart = true;
+			trigger = new GameObject("Trigger");
+			trigger.SetActive(false);
+			ChangeVehicleAction change = trigger.AddComponent<ChangeVehicleAction>();
+			change.vehicleRootName = "_Vehicle";
+			change.balancerChanges.enable = change.balancerChanges.changePosition = true;
+			change.balancerChanges.newPosition = new Vector3(0.5f, -0.2f, 0f);
+			trigger.AddComponent<Geek.Actions.Exec.OnBehavior.OnEnableExecute>().actions.Add(change);
+		});
+		EngineHost.Frame();
+		Balancer balancer = GameObject.Find("_Vehicle").GetComponentInChildren<Balancer>();
+		Assert.False(balancer.GetComponent<Collider2D>().enabled);
+
+		trigger.SetActive(true);
+		Assert.Equal(new Vector2(0.5f, -0.2f), ((HingeJoint2D)balancer.joint).connectedAnchor);
+		Assert.Equal(new Vector3(0.5f, -0.2f, 0f), balancer.transform.position);
 	}
 }

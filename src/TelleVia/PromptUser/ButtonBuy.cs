@@ -37,6 +37,7 @@ namespace TelleVia.PromptUser
         protected override void OnDestroy()
         {
             UnsignEvents();
+            base.OnDestroy();
         }
 
         private void SignEvents()

@@ -203,6 +203,9 @@ namespace TelleVia.Store {
 					}
 					
 					GameData.Tracer.Write(string.Format("[Store.Logic] ProcessPurchase() sending \"completed\" to the store..."));
+					if(! Store.LocalItems.HasItem(this.productIdAwaited)) {
+						Store.LocalItems.GiveItem(this.productIdAwaited);
+					}
 					this._context.buyingState = new Store.Logic.BuyingFlowState_Ready(this._context);
 					this._context.Trigger_OnPurchaseCompleted(this.productIdAwaited);
 					return PurchaseProcessingResult.Complete;

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine): Application, as on an Android device; scenes answer from
-// the host's registry (EngineHost.RegisterScene), the data folder is GAME_DATA_DIR or ./GameData.
+// Stand-in for the Unity engine (UnityEngine): Application, as on an Android device, or as in the editor's
+// edit mode while the host sets EngineHost.EditMode; scenes answer from the host's registry
+// (EngineHost.RegisterScene), the data folder is GAME_DATA_DIR or ./GameData.
 using System;
 using System.IO;
 
@@ -23,22 +24,22 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform
 		{
-			get { return RuntimePlatform.Android; }
+			get { return EngineHost.EditMode ? RuntimePlatform.WindowsEditor : RuntimePlatform.Android; }
 		}
 
 		public static bool isMobilePlatform
 		{
-			get { return true; }
+			get { return !EngineHost.EditMode; }
 		}
 
 		public static bool isEditor
 		{
-			get { return false; }
+			get { return EngineHost.EditMode; }
 		}
 
 		public static bool isPlaying
 		{
-			get { return true; }
+			get { return !EngineHost.EditMode; }
 		}
 
 		public static string persistentDataPath

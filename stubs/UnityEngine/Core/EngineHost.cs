@@ -25,6 +25,9 @@ namespace UnityEngine
 
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool QuitRequested;
+		/// <summary>The host runs the scene as the editor does in edit mode: Application.isEditor true,
+		/// isPlaying false, platform WindowsEditor; Destroy is refused. Reset clears it.</summary>
+		public static bool EditMode;
 
 		static partial void MediaBeginFrame();
 		static partial void MediaEndFrame();
@@ -50,6 +53,7 @@ namespace UnityEngine
 			loading = false;
 			fixedTimeLeft = 0f;
 			QuitRequested = false;
+			EditMode = false;
 			Application.loadedLevelName = "";
 			Application.targetFrameRate = -1;
 			Time.Reset();

@@ -75,7 +75,9 @@ namespace UnityEngine
 		/// a component alone.</summary>
 		public static void Destroy(Object obj)
 		{
-			if (obj != null)
+			if (EngineHost.EditMode)
+				Debug.LogError("Destroy may not be called from edit mode! Use DestroyImmediate instead.");
+			else if (obj != null)
 				EngineHost.MarkForDestroy(obj);
 		}
 
