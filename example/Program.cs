@@ -1,7 +1,8 @@
 // The host: plays the engine's part for the game's main flow. It registers the scenes the flow
 // passes through (built in code, as the engine would build them from the scene files), loads the
 // first splash scene and runs frames, printing the scene loaded at each step and the saved files.
-// From the main menu it taps Play and the first level, as a player would.
+// From the main menu it taps Play and the first level, as a player would, and plays that level:
+// throttle, the finish reached, stars saved, the results menu, back to the main menu.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -330,6 +330,9 @@ public abstract class CarConstructor : VehicleConstructor
 
         //Motorista
         if(this.created.motor != null) { vehicle.motor = this.created.motor.gameObject.GetComponent<Motor>(); }
+        // The vehicle hears its motor break (Vehicle.OnBreak), as the motor itself does.
+        BreakableBase motorBreakable = (this.created.motor != null) ? this.created.motor.gameObject.GetComponent<BreakableBase>() : null;
+        if(motorBreakable != null) { motorBreakable.onBreakListeners.Add(vehicle); }
         
         //Body
         vehicle.chassiBody = this.created.chassi.gameObject.GetComponent<Rigidbody2D>();

@@ -33,8 +33,12 @@ public class LevelControllerExtra : LevelController
 
     protected override void SavePoints()
     {
-        // Score is saved under this.Module, which is always Extra here, and only then is the
-        // temporary level score cleared.
+        // Parts (those ObjectiveNewPart unlocked) and score are saved under this.Module, which is
+        // always Extra here, and only then is the temporary level score cleared.
+        if (this.flagSavePartsAvaiable)
+        {
+            GameData.SavePartsAvaiable(this.Module);
+        }
         GameData.SavePlayerScore(this.Module);
         GameData.ClearLevelScoreTemp();
     }

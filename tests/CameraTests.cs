@@ -32,7 +32,7 @@ public class CameraTests : GameTestBase
 		cc.cameraOnFinish = finish;
 		cc.cameraObserver = cam.AddComponent<CameraObserver>();
 		cc.cameraShowParts = cam.AddComponent<CameraShowNewParts>();
-		cc.cameraShowParts.oneShotEffect = cam.AddComponent<OneShotEffect>();
+		cc.cameraShowParts.oneShotEffect = LevelScene.NewPartEffect();
 		cc.cameraPaused.enabled = finish.enabled = cc.cameraObserver.enabled = cc.cameraShowParts.enabled = false;
 		return cc;
 	}

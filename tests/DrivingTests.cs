@@ -202,6 +202,7 @@ public class DrivingTests : GameTestBase
 		EngineHost.Frame();
 		Assert.False(back.useMotor);
 		Assert.True(motor.brokenEffect.activeSelf);
+		Assert.Null(pilot.vehicle.motor);
 
 		Touch(Accelerate);
 		EngineHost.Frames(10);

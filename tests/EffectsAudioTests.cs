@@ -529,7 +529,7 @@ public class EffectsAudioTests : GameTestBase
 			puff = new GameObject("Puff");
 			puff.AddComponent<AudoDestroy>().destroyAfterTime = 1f;
 			randomPuff = new GameObject("RandomPuff");
-			randomPuff.AddComponent<AutoDestroy>();
+			randomPuff.AddComponent<AutoDestroy>().afterTimeMax = 1.5f;
 			needle = new GameObject("Needle").AddComponent<RotatableGuiItem>();
 			needle.transform.localPosition = new Vector3(100f, 50f, 0f);
 		});

@@ -31,6 +31,12 @@ public abstract class GameTestBase : IDisposable
 	/// TypeInitializer.Invoke does nothing once the runtime has run it, a call does.</summary>
 	protected static void RunTypeInitializer(Type type)
 	{
+		// Fields left at their default value have no initializer to run again: clear them first.
+		foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			if (!field.IsLiteral && !field.IsInitOnly)
+				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+		}
 		if (type.TypeInitializer == null)
 			return;
 		DynamicMethod rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);

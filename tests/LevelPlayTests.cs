@@ -42,6 +42,20 @@ public static class LevelScene
 		EngineHost.Frames(2);
 	}
 
+	public static readonly Vector3 EffectStart = new Vector3(0f, 50f, 0f);
+
+	/// <summary>The new-parts camera's effect, on its own object as a scene holds it (away from the
+	/// vehicle until it is shot at a part).</summary>
+	public static EffectOneShotParticles NewPartEffect()
+	{
+		GameObject effect = new GameObject("NewPartEffect");
+		effect.transform.position = EffectStart;
+		ParticleEmitter emitter = effect.AddComponent<ParticleEmitter>();
+		EffectOneShotParticles shot = effect.AddComponent<EffectOneShotParticles>();
+		shot.particleEmitter = emitter;
+		return shot;
+	}
+
 	/// <summary>Root and chassis prefabs of the jeep, chassis of the given version.</summary>
 	public static void RegisterPrefabs(string chassiVersion)
 	{
@@ -112,7 +126,7 @@ public static class LevelScene
 		Cameras.cameraOnFinish = onFinish;
 		Cameras.cameraObserver = cam.AddComponent<CameraObserver>();
 		Cameras.cameraShowParts = cam.AddComponent<CameraShowNewParts>();
-		Cameras.cameraShowParts.oneShotEffect = cam.AddComponent<OneShotEffect>();
+		Cameras.cameraShowParts.oneShotEffect = NewPartEffect();
 		Cameras.cameraShowParts.enabled = false;
 
 		GameObject pilotObject = new GameObject("Pilot");
@@ -192,6 +206,9 @@ public static class LevelScene
 		Menu.buttonSizeApparent_TryAgain = new Rect(100, 0, 60, 60);
 		Menu.buttonSizeApparent_Exit = new Rect(200, 400, 60, 60);
 		Menu.buttonSizeApparent_NextLevel = new Rect(700, 400, 60, 60);
+		Paused.objective1_Apparent = new Rect(300, 50, 60, 60);
+		Paused.objective2_Apparent = new Rect(400, 50, 60, 60);
+		Paused.objective3_Apparent = new Rect(500, 50, 60, 60);
 		Paused.buttonSizeApparent_Resume = new Rect(300, 200, 60, 60);
 		Paused.buttonSizeApparent_TryAgain = new Rect(400, 200, 60, 60);
 		// Exit and audio slide in to the left margin (10).
@@ -238,12 +255,6 @@ public static class LevelScene
 }
 
 /// <summary>The one-shot effect the show-new-parts camera fires on each new part (the scene's effect object).</summary>
-public class OneShotEffect : IEffectOneShot
-{
-	public int shots;
-	public override void Shoot() { shots++; }
-	public override void SetPosition(Vector3 newPosition) { }
-}
 
 public class LevelPlayTests : GameTestBase
 {
@@ -316,7 +327,7 @@ public class LevelPlayTests : GameTestBase
 		EngineHost.Frame();
 		Assert.Equal("JeepChassi2", LevelScene.Pilot.vehicle.chassi.name);
 		Assert.True(LevelScene.RunIntro());
-		Assert.Equal(1, ((OneShotEffect)LevelScene.Cameras.cameraShowParts.oneShotEffect).shots);
+		Assert.Equal(LevelScene.Pilot.vehicle.chassi.transform.position, LevelScene.Cameras.cameraShowParts.oneShotEffect.transform.position);
 		GameData.LoadData();
 		Assert.Empty(GameData.partsAvaiableFor(GameModule.SinglePlayer).newPartsAvaiable.prefabNames);
 		Assert.Equal("2", GameData.lastLevel.levelKey1P.levelID);

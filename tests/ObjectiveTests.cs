@@ -315,4 +315,38 @@ public class ObjectiveTests : GameTestBase
 		Assert.True(buttons[2].spriteFront_Done.enabled);
 		Assert.False(buttons[2].spriteBack_Pending.enabled);
 	}
+
+	[Fact]
+	public void AReminderGoesOnceItsObjectiveIsSeenInThePauseMenu()
+	{
+		GameObject[] reminders = new GameObject[3];
+		LevelScene.Load(go =>
+		{
+			ObjectiveGeneric time = LevelScene.TimeObjective(go);
+			time.NewToPlayer = true;
+			return time;
+		}, go =>
+		{
+			ObjectiveGeneric delivery = LevelScene.DeliveryObjective(go);
+			delivery.NewToPlayer = true;
+			return delivery;
+		}, () =>
+		{
+			reminders[0] = new GameObject("See1");
+			reminders[0].AddComponent<SeeObjective1>();
+			reminders[1] = new GameObject("See2");
+			reminders[1].AddComponent<SeeObjective2>();
+			reminders[2] = new GameObject("See3");
+			reminders[2].AddComponent<SeeObjective3>();
+		});
+		Assert.True(reminders[0] == null);
+		Assert.True(LevelScene.RunIntro());
+		LevelScene.Click(LevelScene.Menu.buttonSizeApparent_Pause);
+		EngineHost.Frame();
+
+		LevelScene.Click(LevelScene.Paused.objective2_Apparent);
+		EngineHost.Frame();
+		Assert.True(reminders[1] == null);
+		Assert.False(reminders[2] == null);
+	}
 }

@@ -44,6 +44,7 @@ public static class ModuleLevel
 		for (int i = 0; i < 600 && !Menu.enabled; i++)
 			EngineHost.Frame();
 		Assert.True(Menu.enabled);
+		EngineHost.Frame();
 	}
 
 	/// <summary>Player 1's accelerate region is the bottom right corner, Player 2's the top left.</summary>
@@ -87,7 +88,7 @@ public static class ModuleLevel
 			cameras.cameraObserver = cam.AddComponent<CameraObserver>();
 			cameras.cameraObserver.playerNumber = cameras.playerNumber;
 			cameras.cameraShowParts = cam.AddComponent<CameraShowNewParts>();
-			cameras.cameraShowParts.oneShotEffect = cam.AddComponent<OneShotEffect>();
+			cameras.cameraShowParts.oneShotEffect = LevelScene.NewPartEffect();
 			cameras.cameraShowParts.enabled = false;
 
 			GameObject pilotObject = new GameObject("Pilot" + (p + 1));
@@ -207,8 +208,8 @@ public static class ModuleLevel
 		Menu.buttonSizeApparent_NextLevel = new Rect(700, 400, 60, 60);
 		Paused.buttonSizeApparent_Resume = new Rect(300, 200, 60, 60);
 		Paused.buttonSizeApparent_TryAgain = new Rect(400, 200, 60, 60);
-		Paused.buttonSizeApparent_Exit = new Rect(100, 300, 60, 60);
-		Paused.buttonSizeApparent_Audio = new Rect(100, 100, 60, 60);
+		Paused.buttonSizeApparent_Exit = new Rect(500, 200, 60, 60);
+		Paused.buttonSizeApparent_Audio = new Rect(600, 200, 60, 60);
 		if (players == 2)
 		{
 			GameObject root = new GameObject("ObjectivesOnMenu");
@@ -299,10 +300,37 @@ public class TwoPlayersTests : GameTestBase
 
 		ModuleLevel.Play("Level2P-1-1-1");
 		Assert.Equal("JeepChassi2", ModuleLevel.Pilots[0].vehicle.chassi.name);
-		Assert.Equal(1, ((OneShotEffect)ModuleLevel.Cameras[0].cameraShowParts.oneShotEffect).shots);
-		Assert.Equal(0, ((OneShotEffect)ModuleLevel.Cameras[1].cameraShowParts.oneShotEffect).shots);
+		Assert.Equal(ModuleLevel.Pilots[0].vehicle.chassi.transform.position, ModuleLevel.Cameras[0].cameraShowParts.oneShotEffect.transform.position);
+		Assert.Equal(LevelScene.EffectStart, ModuleLevel.Cameras[1].cameraShowParts.oneShotEffect.transform.position);
 		GameData.LoadData();
 		Assert.Empty(GameData.partsAvaiableFor(GameModule.TwoPlayers).newPartsAvaiable.prefabNames);
 		Assert.False(File.Exists(DataFile("wof_avaiableParts.dat")));
+	}
+
+	[Fact]
+	public void ThePlayerIndicatorsStayHiddenWhenThePilotsStartFarApart()
+	{
+		ModuleLevel.Play("Level2P-1-1-1", 30f);
+		ModuleLevel.Touch(1, 2);
+		Assert.True(ModuleLevel.RaceIndicator.gameObject.activeSelf);
+		Assert.False(ModuleLevel.Indicators[0].gameObject.activeSelf || ModuleLevel.Indicators[1].gameObject.activeSelf);
+		EngineHost.Frames(200);
+		Assert.True(ModuleLevel.RaceIndicator == null);
+	}
+
+	[Fact]
+	public void ThePausedTwoPlayerMenuShowsTheObjectivesTillTheGameResumes()
+	{
+		ModuleLevel.Play("Level2P-1-1-1");
+		EngineHost.ApplicationPause(true);
+		EngineHost.Frame();
+		Assert.True(ModuleLevel.Paused.enabled && GameFlags.IsPaused);
+		Assert.True(ModuleLevel.Objectives.gameObject.activeSelf && ModuleLevel.Objectives.scaleUp.enabled);
+
+		// The request the scene's ResumeButton sends when touched.
+		GameEvents.instance.Trigger_OnResumeRequired();
+		EngineHost.Frame();
+		Assert.False(ModuleLevel.Paused.enabled || GameFlags.IsPaused);
+		Assert.True(ModuleLevel.Objectives.scaleDown.enabled && !ModuleLevel.Objectives.scaleUp.enabled);
 	}
 }
