@@ -8,7 +8,7 @@ using Xunit;
 /// with a jeep constructor each, two cameras (CameraController Player1/Player2), LevelController2P
 /// with Player1Details/Player2Details, two WhenObjectMovesNotifiers and WaitingForPlayers, the
 /// Player1 Joystick_1_TwoHands and the Player2 Joystick_1_TwoHands_2P (both holding the brake till
-/// the players are ready), GameMenu2P/GameMenu_Paused2P with their ObjectivesOnMenu, a
+/// the players are ready) and a JoystickUSB for each, GameMenu2P/GameMenu_Paused2P with their ObjectivesOnMenu, a
 /// StartRaceIndicator and an ExecuteOnPlayersReady that shows the two (inactive) PlayerIndicators.
 /// With one player ("LevelEx-..."), the Extra module's scene: LevelControllerExtra, GameMenu and
 /// GameMenu_Paused. Objective 1 is an ObjectiveFinish trigger any pilot's head may reach.
@@ -63,6 +63,7 @@ public static class ModuleLevel
 		Cameras = new CameraController[players];
 		Joysticks = new IJoystick[players];
 		Indicators = new PlayerIndicator[players];
+		IJoystick[] usbJoysticks = new IJoystick[players];
 		new GameObject("Touches").AddComponent<EVRERA.Touching.UniqueTouchProvider>();
 		PointObserve point = new GameObject("Point").AddComponent<PointObserve>();
 		point.showImmediately = true;
@@ -117,6 +118,11 @@ public static class ModuleLevel
 			joystick.holdBrakeTillPlayersReady = players == 2;
 			joystick.enabled = false;
 			Joysticks[p] = joystick;
+			JoystickUSB usb = new GameObject("JoystickUSB" + (p + 1)).AddComponent<JoystickUSB>();
+			usb.playerNumber = joystick.playerNumber;
+			usb.holdBrakeTillPlayersReady = joystick.holdBrakeTillPlayersReady;
+			usb.enabled = false;
+			usbJoysticks[p] = usb;
 			if (p == 1)
 			{
 				// The top band of the screen: accelerate on the left above 65 %, brake in the middle.
@@ -146,6 +152,7 @@ public static class ModuleLevel
 		Controller = players == 2 ? level.AddComponent<LevelController2P>() : level.AddComponent<LevelControllerExtra>();
 		Controller.textureObjectiveBack_pend = Controller.textureObjectiveBack_done = Controller.textureObjectiveBack_doneBefore = LevelScene.Tex();
 		Controller.joysticksAvaiable.AddRange(Joysticks);
+		Controller.joysticksAvaiable.AddRange(usbJoysticks);
 		LevelDetails details = level.AddComponent<LevelDetails>();
 		details.objective1 = objective1;
 		details.objective2 = LevelScene.TimeObjective(new GameObject("Objective2"));
@@ -332,5 +339,26 @@ public class TwoPlayersTests : GameTestBase
 		EngineHost.Frame();
 		Assert.False(ModuleLevel.Paused.enabled || GameFlags.IsPaused);
 		Assert.True(ModuleLevel.Objectives.scaleDown.enabled && !ModuleLevel.Objectives.scaleUp.enabled);
+	}
+
+	[Fact]
+	public void WithUsbJoysticksEachPlayerDrivesWithItsOwnAxes()
+	{
+		GameData.PlayerOptions.joystick.SetJoystickID(JoystickID.JOYSTICK_2_JoystickUSB);
+		ModuleLevel.Play("Level2P-1-1-1");
+		IJoystick player1 = ModuleLevel.Controller.player1Details.joystick;
+		IJoystick player2 = ((LevelController2P)ModuleLevel.Controller).player2Details.joystick;
+		Assert.IsType<JoystickUSB>(player2);
+		Assert.False(ModuleLevel.Joysticks[1].gameObject.activeSelf);
+
+		EngineHost.SetAxis("P2Axis1X", 1f);
+		EngineHost.Frames(2);
+		Assert.True(player2.flagJoystickUsed && player2.command.Accelerator);
+		Assert.False(player1.flagJoystickUsed || player1.command.Accelerator);
+		Assert.False(ModuleLevel.RaceIndicator.gameObject.activeSelf);
+
+		EngineHost.SetAxis("P1Axis1X", 1f);
+		EngineHost.Frames(2);
+		Assert.True(ModuleLevel.RaceIndicator.gameObject.activeSelf);
 	}
 }
