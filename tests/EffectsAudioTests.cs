@@ -382,7 +382,7 @@ public class EffectsAudioTests : GameTestBase
 			dimmed = new GameObject("Dimmed").AddComponent<SpriteRenderer>();
 			ChangeColorDimmer dimmer = dimmed.gameObject.AddComponent<ChangeColorDimmer>();
 			dimmer.smoothTime = 2f;
-			dimmer.finalColor = Color.black;
+			dimmer.finalColor = new Color(0f, 0f, 0f, 1f);
 			car = new GameObject("Car").AddComponent<Collider2D>();
 			car.gameObject.AddComponent<Rigidbody2D>();
 			sensor = new GameObject("Sensor").AddComponent<Collider2D>();
@@ -402,7 +402,7 @@ public class EffectsAudioTests : GameTestBase
 		EngineHost.Frames(60);
 		Near(Color.red, Tint(sign));
 		Near(Color.Lerp(dusk, night, 0.5f), RenderSettings.ambientLight);
-		Near(Color.black, dimmed.color);
+		Near(new Color(0f, 0f, 0f, 1f), dimmed.color);
 		EngineHost.Frames(62);
 		Near(night, RenderSettings.ambientLight);
 		Assert.False(toNight.enabled);

@@ -1,15 +1,7 @@
-// Stand-in for LibTessDotNet's Vec3 (the triangulator's vertex position): a plain value with X, Y, Z.
+// Stand-in for LibTessDotNet's Vec3 (the triangulator's vertex position): the game only names the type.
 namespace LibTessDotNet
 {
 	public struct Vec3
 	{
-		public float X, Y, Z;
-
-		public Vec3(float x, float y, float z)
-		{
-			X = x;
-			Y = y;
-			Z = z;
-		}
 	}
 }

@@ -8,16 +8,13 @@ namespace UnityEngine
 		public const float PI = 3.1415927f;
 		public const float Deg2Rad = 0.017453292f;
 		public const float Rad2Deg = 57.29578f;
-		public const float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Acos(float f) { return (float)Math.Acos(f); }
 		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 
 		public static float Max(float a, float b) { return a > b ? a : b; }
@@ -29,7 +26,6 @@ namespace UnityEngine
 
 		// Math.Round rounds halves to even, as the engine does.
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -48,9 +44,5 @@ namespace UnityEngine
 			return Clamp01((value - from) / (to - from));
 		}
 
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
 	}
 }

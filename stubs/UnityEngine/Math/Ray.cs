@@ -14,6 +14,5 @@ namespace UnityEngine
 		public Vector3 origin { get; set; }
 		public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
 
-		public Vector3 GetPoint(float distance) { return origin + m_direction * distance; }
 	}
 }

@@ -17,12 +17,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>Also answers a trigger: true once SetTrigger was called.</summary>
-		public bool GetBool(string name)
-		{
-			object value;
-			return parameters.TryGetValue(name, out value) && value is bool && (bool)value;
-		}
-
 		public void SetInteger(string name, int value)
 		{
 			Set(name, value);
