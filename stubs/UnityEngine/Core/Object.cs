@@ -35,11 +35,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetInstanceID()
-		{
-			return id;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
