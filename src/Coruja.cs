@@ -636,6 +636,7 @@ public class Coruja : ISensorObserver
                             Vector3 forcaDestino = (eliPonto.transform.position + forcaDestinoDelta);
                             _passaro.gameObject.transform.position = forcaDestino;
 
+                            _passaro.ultimoElipontoPousado = eliPonto;
                             _passaro._state = new EstadoParado(_passaro);
 
                         }

@@ -89,6 +89,7 @@ public class ObjectiveTakeMany : ObjectiveGeneric
             this._foundItems.Add(itemNumber);
             this.objectiveInfo.FindableItems.Add(new FindableItem { id = itemNumber });
             this.CurrentStatus.numericValueConquered = this._foundItems.Count;
+            Trigger_OnStatusChanged();
 
             SaveScoreTemp();
 

@@ -43,7 +43,14 @@ public static class SceneManager
             if (Application.CanStreamedLevelBeLoaded(sceneName))
             {
                 sceneNamePosLoader = sceneName;
-                LoadScene("Loader");
+                if (LoadScene("Loader"))
+                {
+                    lock (scenesLoadedSequence)
+                    {
+                        //O Loader é só passagem: fora do histórico, o "voltar" não o carrega de novo.
+                        scenesLoadedSequence.RemoveAt(scenesLoadedSequence.Count - 1);
+                    }
+                }
             }
         }
         catch (UnityException)

@@ -133,6 +133,29 @@ public class CreatureTests : GameTestBase
 		Assert.Null(owl._elipontoAtual);
 	}
 
+	/// <summary>A fixed perch: the owl flown within its reach stands on it and falls asleep there; hit
+	/// by a rock, it flies off and lands on that perch again only after 3 s of flight.</summary>
+	[Fact]
+	public void AnOwlHitOnAFixedPerchFliesThreeSecondsBeforeLandingThereAgain()
+	{
+		BuildOwl();
+		perch.type = ElipontoPassaro.ElipontoType.ESTATICO;
+		Wake();
+		EngineHost.TriggerEnter(sensor, perchCollider);
+		owl.transform.position = new Vector3(2.5f, 10f, 0f);
+		EngineHost.Frame();
+		Assert.Equal(Coruja.PassaroEstado.parado, owl.estado);
+		Assert.True(RunUntil(() => AnimatorState == 1, 11f));
+
+		Collider2D rock = new GameObject("Pedra").AddComponent<CircleCollider2D>();
+		EngineHost.CollisionEnter(feet, rock, new Vector2(5f, 0f), owl.transform.position);
+		float hitAt = Time.realtimeSinceStartup;
+		EngineHost.Frame();
+		Assert.Equal(Coruja.PassaroEstado.voando, owl.estado);
+		Assert.True(RunUntil(() => owl.estado == Coruja.PassaroEstado.parado, 4f));
+		Assert.InRange(Time.realtimeSinceStartup - hitAt, 3f, 3.1f);
+	}
+
 	/// <summary>A perch leaving the sensor while the owl flies to it: more than 8 from the owl it is
 	/// given up (the owl heads where it was), nearer it stays the target.</summary>
 	[Theory]

@@ -99,7 +99,7 @@ public class NavigationTests : GameTestBase
 	}
 
 	[Fact]
-	public void OpenSceneButtonTapGoesThroughTheLoaderToItsScene()
+	public void OpenSceneButtonTapGoesThroughTheLoaderToItsSceneAndBackReturns()
 	{
 		EngineHost.RegisterScene("Menu", () =>
 		{
@@ -107,9 +107,10 @@ public class NavigationTests : GameTestBase
 			OpenSceneButton button = MenuInput.Touchable<OpenSceneButton>(2);
 			button.useLoaderScene = true;
 			button.sceneName = "Level-1-1-1";
+			new GameObject("Back").AddComponent<BackButtonReturnScene>();
 		});
 		MenuInput.RegisterLoader();
-		EngineHost.RegisterScene("Level-1-1-1", () => new GameObject("Level"));
+		EngineHost.RegisterScene("Level-1-1-1", () => new GameObject("Back").AddComponent<BackButtonReturnScene>());
 		Go("Menu");
 		EngineHost.Frames(3);
 
@@ -119,6 +120,13 @@ public class NavigationTests : GameTestBase
 
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Level-1-1-1", 1f));
 		Assert.InRange(Time.realtimeSinceStartup - loaderSince, 0.2f, 0.3f);
+
+		MenuInput.Press(KeyCode.Escape);
+		EngineHost.Frames(30);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		MenuInput.Press(KeyCode.Escape);
+		EngineHost.Frames(30);
+		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -69,6 +69,7 @@ public class ObjectiveTests : GameTestBase
 	public void ItemsTakenCountOnceKeepEarlierFindsAndCompleteAtTheQuantity()
 	{
 		List<Collider2D> items = new List<Collider2D>();
+		ObjectiveButton[] buttons = new ObjectiveButton[3];
 		ObjectiveInfo before = new ObjectiveInfo(1);
 		before.FindableItems.Add(new FindableItem { id = 1 });
 		GameData.playerScoreFor(GameModule.SinglePlayer).getLevelInfo(1, "1", "1").UpdateObjectiveInfo(before);
@@ -85,7 +86,7 @@ public class ObjectiveTests : GameTestBase
 				items.Add(item.gameObject.AddComponent<CircleCollider2D>());
 			}
 			return many;
-		});
+		}, extra: () => ObjectivesMenu(buttons));
 		LevelScene.Head.tag = "PilotMember";
 		ObjectiveGeneric objective = LevelScene.Objective2;
 		Assert.False(items[0].gameObject.activeSelf);
@@ -95,7 +96,7 @@ public class ObjectiveTests : GameTestBase
 		EngineHost.TriggerEnter(items[1], LevelScene.Head);
 		EngineHost.TriggerEnter(items[1], LevelScene.Head);
 		EngineHost.TriggerEnter(items[2], Body("Stone"));
-		Assert.Equal(2, objective.CurrentStatus.numericValueConquered);
+		Assert.Equal("2/3", buttons[1].textP1.text);
 		Assert.False(objective.objectiveInfo.completed);
 		GameData.LoadData();
 		Assert.Equal(2, GameData.LevelScoreTemp.levelInfo.getObjectiveInfo(1).FindableItems.Count);
@@ -273,6 +274,29 @@ public class ObjectiveTests : GameTestBase
 		Assert.False(stars[1].particles.emit);
 	}
 
+	/// <summary>The HUD's objectives menu with its three buttons, as a level scene holds it.</summary>
+	static ObjectivesOnMenu ObjectivesMenu(ObjectiveButton[] buttons)
+	{
+		ObjectivesOnMenu menu = new GameObject("ObjectivesOnMenu").AddComponent<ObjectivesOnMenu>();
+		menu.scaleUp = menu.gameObject.AddComponent<ScaleUpdater>();
+		menu.scaleDown = menu.gameObject.AddComponent<ScaleUpdater>();
+		for (int i = 0; i < 3; i++)
+		{
+			ObjectiveButton b = buttons[i] = new GameObject("Button" + i).AddComponent<ObjectiveButton>();
+			b.spriteBack_Done = new GameObject().AddComponent<SpriteRenderer>();
+			b.spriteBack_DoneBefore = new GameObject().AddComponent<SpriteRenderer>();
+			b.spriteBack_Pending = new GameObject().AddComponent<SpriteRenderer>();
+			b.spriteFront_Done = new GameObject().AddComponent<SpriteRenderer>();
+			b.spriteFront_Pending = new GameObject().AddComponent<SpriteRenderer>();
+			b.textP1 = b.gameObject.AddComponent<TextMesh>();
+			b.textP2 = new GameObject().AddComponent<TextMesh>();
+		}
+		menu.objectiveButton1 = buttons[0];
+		menu.objectiveButton2 = buttons[1];
+		menu.objectiveButton3 = buttons[2];
+		return menu;
+	}
+
 	[Fact]
 	public void ObjectiveButtonsFollowTheObjectives()
 	{
@@ -282,23 +306,7 @@ public class ObjectiveTests : GameTestBase
 		{
 			ObjectiveDelivery delivery = (ObjectiveDelivery)LevelScene.DeliveryObjective(go);
 			delivery.quantityDesired = 2;
-			menu = new GameObject("ObjectivesOnMenu").AddComponent<ObjectivesOnMenu>();
-			menu.scaleUp = menu.gameObject.AddComponent<ScaleUpdater>();
-			menu.scaleDown = menu.gameObject.AddComponent<ScaleUpdater>();
-			for (int i = 0; i < 3; i++)
-			{
-				ObjectiveButton b = buttons[i] = new GameObject("Button" + i).AddComponent<ObjectiveButton>();
-				b.spriteBack_Done = new GameObject().AddComponent<SpriteRenderer>();
-				b.spriteBack_DoneBefore = new GameObject().AddComponent<SpriteRenderer>();
-				b.spriteBack_Pending = new GameObject().AddComponent<SpriteRenderer>();
-				b.spriteFront_Done = new GameObject().AddComponent<SpriteRenderer>();
-				b.spriteFront_Pending = new GameObject().AddComponent<SpriteRenderer>();
-				b.textP1 = b.gameObject.AddComponent<TextMesh>();
-				b.textP2 = new GameObject().AddComponent<TextMesh>();
-			}
-			menu.objectiveButton1 = buttons[0];
-			menu.objectiveButton2 = buttons[1];
-			menu.objectiveButton3 = buttons[2];
+			menu = ObjectivesMenu(buttons);
 			return delivery;
 		});
 		Assert.True(LevelScene.RunIntro());
