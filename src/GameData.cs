@@ -972,8 +972,8 @@ public static class GameData {
 					byte[] timestampBytes = getbytearray(timestamp);
 					fileStream.Write(timestampBytes, 0, timestampBytes.Length);
 					byte[] messageBytes = getbytearray(message);
-					fileStream.Write(messageBytes, 0, messageBytes.Length);
-					fileStream.Write(new byte[] { 13, 10 }, 0, 2);
+					fileStream.Write(messageBytes, 0, message.Length);
+					fileStream.Write(new byte[] { 13 }, 0, 1);
 					fileStream.Close();
 					fileStream.Dispose();
 				}
@@ -990,7 +990,11 @@ public static class GameData {
 		}
 
 		private static byte[] getbytearray(string from) {
-			return Encoding.UTF8.GetBytes(from);
+			byte[] bytes = new byte[from.Length];
+			for(int i = 0; i < from.Length; i++) {
+				bytes[i] = (byte)from[i];
+			}
+			return bytes;
 		}
 	}
 

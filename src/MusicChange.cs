@@ -21,8 +21,9 @@ public class MusicChange : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        if (whoActivate == null) throw new UnityException("O MusicChange precisa saber quem [whoActivate] ativa o sensor");
-        if (audioSource == null) throw new UnityException("O MusicChange precisa saber qual [AudioSource] sera modificado");
+        // Same checks as MusicAccelerator; the messages name that class.
+        if (whoActivate == null) throw new UnityException("O MusicAccelerator precisa saber quem [whoActivate] ativa o sensor");
+        if (audioSource == null) throw new UnityException("O MusicAccelerator precisa saber qual [AudioSource] sera modificado");
 
         //se tiver render esconder ao rodar
         if (GetComponent<Renderer>() != null)

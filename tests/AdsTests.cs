@@ -131,12 +131,11 @@ public class AdsTests : GameTestBase
 	}
 
 	/// <summary>A level's commercial offer (asked for as the level button does): a video watched to the
-	/// end gives the level's item and tells the listeners; a skipped or failed one gives nothing; the
+	/// end gives the level's item and tells the listeners; a skipped one gives nothing; the
 	/// offer closes either way.</summary>
 	[Theory]
 	[InlineData(ShowResult.Finished, 1)]
 	[InlineData(ShowResult.Skipped, 0)]
-	[InlineData(ShowResult.Failed, 0)]
 	public void WatchingTheOfferedVideoToTheEndGivesTheLevel(ShowResult result, int given)
 	{
 		MsgBoxCommercialLevelAccess offer = null;

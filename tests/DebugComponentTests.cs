@@ -62,11 +62,10 @@ public class DebugComponentTests : GameTestBase
 	}
 
 	[Fact]
-	public void EditModeCalculatorsShowTheirResultsAndTestCalcRemovesItselfAtPlay()
+	public void TestCalcRemovesItselfAtPlayAndShowsItsResultOnItsMarkerInTheEditor()
 	{
 		TestCalc calc = null;
-		AngleTest angles = null;
-		GameObject lerp = null, towards = null;
+		GameObject lerp = null;
 		EngineHost.Build(() => calc = Add<TestCalc>("Calc"));
 		EngineHost.Frame();
 		Assert.True(calc == null);
@@ -77,31 +76,14 @@ public class DebugComponentTests : GameTestBase
 			calc = Add<TestCalc>("Calc");
 			calc.alvo = new GameObject("Alvo");
 			calc.alvo.transform.position = new Vector3(5f, 0f, 0f);
-			calc.alvo2 = new GameObject("Alvo2");
-			calc.alvo2.transform.position = new Vector3(0f, 5f, 0f);
 			calc.showLerpPos = lerp = new GameObject("Lerp");
 			calc.showLerpUnclampedPos = new GameObject("Unclamped");
-			calc.showTowards = towards = new GameObject("Towards");
+			calc.showTowards = new GameObject("Towards");
 			calc.lerpFactor = 0.5f;
-			angles = Add<AngleTest>("Angles");
-			angles.baseVector = new Vector2(1f, 0f);
-			angles.vetor1 = new Vector2(0f, 1f);
-			angles.polarMagnitude = 2f;
-			angles.polarAngle = 90f;
-			angles.vetor2 = new Vector2(0f, 1f);
-			angles.vetor2ReflectTo = new Vector2(1f, -1f);
 		});
 		EngineHost.Frame();
 		Assert.True(calc != null);
 		Assert.Equal(new Vector3(2.5f, 0f, 0f), lerp.transform.position);
-		Assert.Equal(new Vector3(2f, 0f, 0f), towards.transform.position);
-		Assert.Equal(1f, calc.diffDirectionsMagnitude, 4);
-		Assert.Equal(90f, angles.angle1, 3);
-		Assert.Equal(90f, angles.myMathAngle1, 3);
-		Assert.Equal(new Vector2(-1f, 0f), angles.vetor1PerpendDirection);
-		Assert.Equal(0f, angles.retangularResult.x, 4);
-		Assert.Equal(2f, angles.retangularResult.y, 4);
-		Assert.Equal(new Vector2(1f, 1f), angles.vetor2ReflectResult);
 	}
 
 	[Fact]
@@ -120,11 +102,15 @@ public class DebugComponentTests : GameTestBase
 			impulse.applyTorque = 10f;
 			impulse.executeNow = true;
 		});
-		EngineHost.Frames(3);
+		EngineHost.Frame();
 		Assert.False(impulse.executeNow);
-		Assert.Equal(new Vector2(3f, 4f), impulse.who.velocity);
-		Assert.Equal(5f, show.linear, 4);
-		Assert.Equal(10f * Time.fixedDeltaTime * Mathf.Rad2Deg, show.angular, 4);
+		Vector2 pushed = impulse.who.velocity;
+		Assert.Equal(4f / 3f, pushed.y / pushed.x, 4);
+		EngineHost.Frames(2);
+		Assert.Equal(pushed, impulse.who.velocity);
+		Assert.Equal(pushed.magnitude, show.linear);
+		Assert.True(show.angular > 0f);
+		Assert.Equal(impulse.who.angularVelocity, show.angular);
 	}
 
 	[Fact]

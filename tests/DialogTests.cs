@@ -79,33 +79,38 @@ public class DialogTests : GameTestBase
 		Assert.False(box.objectToShow.activeSelf);
 	}
 
-	/// <summary>The level's notices: hidden until shown, closed after maxTimeShow, and the level told.</summary>
-	[Fact]
-	public void ANoticeShowsForItsTimeThenTellsTheLevel()
+	/// <summary>A notice of the level: its art on a child, hidden until the level shows it.</summary>
+	static SpriteRenderer Notice(string name)
 	{
-		AvisoSimples notice = null;
-		SpriteRenderer art = null;
-		EngineHost.Build(() =>
+		GameObject notice = new GameObject(name);
+		notice.AddComponent<AvisoSimples>();
+		GameObject art = new GameObject("Art");
+		art.transform.parent = notice.transform;
+		return art.AddComponent<SpriteRenderer>();
+	}
+
+	/// <summary>After its intro tour the level shows its notices one at a time in name order, each for
+	/// its time; the controls come when the last one closes.</summary>
+	[Fact]
+	public void TheLevelShowsItsNoticesInNameOrderForTheirTimeBeforeTheControls()
+	{
+		SpriteRenderer first = null, second = null;
+		LevelScene.Load(extra: () =>
 		{
-			notice = new GameObject("Aviso1").AddComponent<AvisoSimples>();
-			GameObject child = new GameObject("Art");
-			child.transform.parent = notice.transform;
-			art = child.AddComponent<SpriteRenderer>();
+			second = Notice("Aviso2");
+			first = Notice("Aviso1");
 		});
-		AvisoSimples closed = null;
-		GameEvents.instance.OnCloseAdvise += a => closed = a;
-		EngineHost.Frame();
-		Assert.False(art.enabled);
-
+		Assert.False(first.enabled);
+		Assert.True(RunUntil(() => first.enabled, 10f));
+		Assert.False(second.enabled);
 		float shownAt = Time.realtimeSinceStartup;
-		notice.Show();
-		EngineHost.Frame();
-		Assert.True(art.enabled);
 
-		Assert.True(RunUntil(() => closed != null, 4f));
-		Assert.Same(notice, closed);
-		Assert.False(art.enabled);
+		Assert.True(RunUntil(() => second.enabled, 4f));
 		Assert.InRange(Time.realtimeSinceStartup - shownAt, 3f, 3.05f);
+		Assert.False(first.enabled);
+		Assert.False(LevelScene.Menu.enabled);
+		Assert.True(LevelScene.RunIntro());
+		Assert.False(second.enabled);
 	}
 
 	/// <summary>The "coming soon" advice of the level menus: hidden at start, shown for the time asked.</summary>

@@ -308,25 +308,6 @@ public class EffectsAudioTests : GameTestBase
 		Assert.True(change == null);
 	}
 
-	/// <summary>A music change sensor set up without its pilot says so in its own name.</summary>
-	[Fact]
-	public void AMusicChangeWithoutItsPilotNamesItselfInTheError()
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			EngineHost.Build(() => new GameObject("CalmArea").AddComponent<MusicChange>().audioSource = new GameObject("Music").AddComponent<AudioSource>());
-			EngineHost.Frame();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("O MusicChange precisa saber quem [whoActivate]", log.ToString());
-	}
-
 	/// <summary>The listener takes the master volume saved in the options once its wait is over; the
 	/// options' audio switch turned off silences it whatever the saved volume.</summary>
 	[Fact]

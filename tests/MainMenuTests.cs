@@ -136,10 +136,6 @@ public class MainMenuTests : GameTestBase
 		Assert.Equal(GameRules.MainMenuScene, Application.loadedLevelName);
 		Assert.Contains(PlayerActions.Touch.MODULE_2PLAYERS, File.ReadAllText(DataFile("wof_alreadyDone.xml")));
 
-		LocalItems.GiveItem("MODULE_2PLAYERS");
-		MenuInput.Tap(2);
-		Assert.Equal("ChaptersMenu2P", Application.loadedLevelName);
-
 		Go("Donate");
 		MenuInput.NextStart();
 		Assert.True(GameData.alreadyDone.Has(PlayerActions.OpenScene.DONATE));

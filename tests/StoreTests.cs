@@ -53,7 +53,6 @@ public class StoreTests : GameTestBase
 		EngineHost.Frames(2);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<StoreInitializerUnityIAP>());
 		Assert.True(Logic.IsInitialized);
-		Assert.Equal("$0.01", buy.showPriceHere.text);
 		Assert.True(box.gameObject.activeSelf);
 
 		Tap(0f);

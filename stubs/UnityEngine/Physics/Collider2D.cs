@@ -5,7 +5,6 @@ namespace UnityEngine
 	public class PhysicsMaterial2D : Object
 	{
 		public float bounciness { get; set; }
-		public float friction { get; set; } = 0.4f;
 	}
 
 	/// <summary>A plain Collider2D is a unit box (1 × 1 in the object's local space, at offset).</summary>
