@@ -22,9 +22,9 @@ public class ActionChangeAmbientLight : ActionGeneric
 	{		
 		float deltaTime = Time.realtimeSinceStartup - startTime;
 
-		// Stops once smoothTime has passed, leaving the color set on the last frame, which may not
-		// be exactly finalColor.
+		// Stops once smoothTime has passed, applying finalColor exactly.
 		if (deltaTime > this.smoothTime) {
+			RenderSettings.ambientLight = finalColor;
 			this.enabled = false;
 			return;
 		}

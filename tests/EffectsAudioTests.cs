@@ -334,7 +334,8 @@ public class EffectsAudioTests : GameTestBase
 
 	/// <summary>The scene starts at dusk (AplicarCorSobreTudo, then gone); when the car hits the sensor,
 	/// its actions set the mixer at once, tint the sign red over 1 s and fade the ambient light to
-	/// night over 2 s; a dimmer fades its sprite from white to black over 2 s from the start.</summary>
+	/// night over 2 s (with no smooth time, at once); a dimmer fades its sprite from white to black
+	/// over 2 s from the start.</summary>
 	[Fact]
 	public void ASensorHitSetsTheMixerTintsTheSignAndFadesTheLightToNight()
 	{
@@ -387,6 +388,12 @@ public class EffectsAudioTests : GameTestBase
 		EngineHost.Frames(62);
 		Near(night, RenderSettings.ambientLight);
 		Assert.False(toNight.enabled);
+
+		toNight.smoothTime = 0f;
+		toNight.finalColor = dusk;
+		toNight.Execute();
+		EngineHost.Frame();
+		Assert.Equal(dusk, RenderSettings.ambientLight);
 	}
 
 	/// <summary>Animation helpers in real time: pulses between 0.5 and 1.5 times their starting scale
