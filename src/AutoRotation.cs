@@ -54,11 +54,10 @@ public class AutoRotation : MonoBehaviour {
         lastTime = thisTime;
 
 
-        // The step is added to the Euler angles read back from the quaternion, which may come out
-        // as a different but equal set of angles.
-        Vector3 currentZ = this.gameObject.transform.localRotation.eulerAngles;
+        // The step is composed onto the current rotation as a quaternion, so no Euler angles are
+        // read back from it.
         angleStep.Set(degreesPerSecond.x * deltaTime, degreesPerSecond.y * deltaTime, degreesPerSecond.z * deltaTime);
-        thisStep.eulerAngles = currentZ + angleStep;
+        thisStep = thisStep * Quaternion.Euler(angleStep);
 
         this.gameObject.transform.localRotation = thisStep;
 	}
