@@ -187,7 +187,7 @@ public class Chronometer
                 this._chronometer.startTime += this._chronometer.currentUpdateDelay;
            } else if ((Time.timeScale < 1) && Time.timeScale > 0f) {
                 // Em execução do tipo "slowing"
-                this._chronometer.startTime += Time.deltaTime * (1f / Time.timeScale);
+                this._chronometer.startTime += this._chronometer.currentUpdateDelay * (1f - Time.timeScale);
             }
             // Updated in every branch, so each gap is removed only once.
             this._chronometer.updateTime = this._chronometer.currentTime;

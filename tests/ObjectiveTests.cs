@@ -48,7 +48,8 @@ public class ObjectiveTests : GameTestBase
 	[InlineData(3f, 0f, true)]
 	[InlineData(40f, 0f, false)]
 	[InlineData(25f, 10f, true)] // a stall (app in background) is not counted
-	public void TheTimeStarNeedsTheFinishWithinTheLimit(float driving, float stall, bool star)
+	[InlineData(70f, 0f, false, 0.5f)] // in slow motion the clock runs at the game's speed
+	public void TheTimeStarNeedsTheFinishWithinTheLimit(float driving, float stall, bool star, float timeScale = 1f)
 	{
 		LevelScene.Load();
 		Assert.True(LevelScene.RunIntro());
@@ -58,6 +59,7 @@ public class ObjectiveTests : GameTestBase
 		EngineHost.Frames(2);
 		if (stall > 0)
 			EngineHost.Frame(stall);
+		Time.timeScale = timeScale;
 		LevelScene.DriveToFinish(driving);
 
 		Assert.True(GameFlags.levelFinished);
