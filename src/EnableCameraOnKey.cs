@@ -15,7 +15,9 @@ public class EnableCameraOnKey : MonoBehaviour {
 	
 	void Awake() {
 		allCameras = GameObject.FindObjectsOfType<Camera>();
-		this.camera = this.gameObject.GetComponent<Camera>();
+		if(this.camera == null) {
+			this.camera = this.gameObject.GetComponent<Camera>();
+		}
 		DisableAllCameras();
 	}
 	
@@ -31,7 +33,7 @@ public class EnableCameraOnKey : MonoBehaviour {
 	}
 	
 	void Update() {
-		if(Input.GetKeyDown(this.key)) {
+		if(Input.GetKeyDown(this.key) && camera != null) {
 			DisableAllCameras();
 			camera.enabled = ! camera.enabled;
 		}
