@@ -86,7 +86,7 @@ public class GUI_TextNumber : GUI_TextImage
 	{
 		if(GameFlags.showObjectivesInfo)
 		{
-			for(int i=0; i < textureDigitList.Count; i++)
+			for(int i=0; i < textureDigitList.Count && i < rectChars.Count; i++)
 			{
 				GUI.DrawTexture(rectChars[i], textureDigitList[i], ScaleMode.StretchToFill);	
 			}
