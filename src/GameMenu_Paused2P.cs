@@ -68,9 +68,9 @@ public class GameMenu_Paused2P : GameMenu_Paused
         float pos_b = this.buttonSizeFixed_Exit.x;
         float posx = Mathf.Lerp(pos_a, pos_b, t);
 
-        // Exit moves at twice the offset, so it arrives later; for example t 0.5 between -100 and
+        // Exit moves at twice the offset, capped at its fixed x; for example t 0.5 between -100 and
         // 200 gives posx 50 and Exit x 100.
-        this.currentRect_Exit.Set(posx * 2
+        this.currentRect_Exit.Set(Mathf.Min(posx * 2, pos_b)
                                 , this.currentRect_Exit.y
                                 , this.currentRect_Exit.width
                                 , this.currentRect_Exit.height);
