@@ -10,8 +10,8 @@ public class GoogleInterstitialAd : MonoBehaviour
     #region State
 
     /// <summary>
-    /// Moves Initial → Initialized → Loading → Loaded → Visible, and back to Loading when the ad is
-    /// closed.
+    /// Moves Initial → Initialized → Loading → Loaded → Visible; a closed ad is destroyed and a new
+    /// one goes the same way back to Loading.
     /// </summary>
     protected State _state = null;
 
@@ -300,8 +300,10 @@ public class GoogleInterstitialAd : MonoBehaviour
         {
             if (ADGlobal.IsEnabled)
             {
-                // Volta ao estado de carregamento, pra que o AD seja carregado novamente
-                this._context._state = new State_Loading(this._context);
+                // Recria o Interstitial e volta ao estado de carregamento, pra que o AD seja carregado novamente
+                this.Destroy();
+                this._context._state.Initialize();
+                this._context._state.Load(this._context._requestObject);
             }
         }
 

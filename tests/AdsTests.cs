@@ -34,7 +34,7 @@ public class AdsTests : GameTestBase
 
 	/// <summary>In a level: the banner shows on pause and hides on resume and on try again; every
 	/// second level start (AdInterstitialCondition, skip 1) sends the interstitial's message; a closed
-	/// interstitial loads again.</summary>
+	/// interstitial, which can be shown only once, is destroyed and a new one loads.</summary>
 	[Fact]
 	public void TheBannerFollowsThePauseAndTheInterstitialEverySecondLevelStart()
 	{
@@ -74,9 +74,11 @@ public class AdsTests : GameTestBase
 
 		interstitial.CloseForTest();
 		EngineHost.Frame();
-		Assert.True(interstitial.IsLoaded());
+		Assert.True(interstitial.IsDestroyed);
+		InterstitialAd next = MobileAdsStandIn.Interstitials[1];
+		Assert.True(next.IsLoaded());
 		GameMessaging.Send("ads_show_interstitial");
-		Assert.True(interstitial.IsShown);
+		Assert.True(next.IsShown);
 	}
 
 	/// <summary>An ad asked for before it is loaded is not shown, then or later; a banner asked for
