@@ -109,6 +109,8 @@ public class Joystick_2_OneFinger : IJoystick {
 				}
 				else{
 					this._pilot.Turbo();
+					this._pilot.ReleaseBrake ();
+					this._pilot.GearOnAhead ();
 					this._pilot.Accelerate (1.0f);
 				}
 			}
