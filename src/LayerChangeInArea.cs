@@ -20,6 +20,11 @@ public class LayerChangeInArea : MonoBehaviour
     /// </summary>
     private Dictionary<GameObject, int> collidersInArea = new Dictionary<GameObject, int>();
 
+    /// <summary>
+    /// Maps each object with a renderer to the sorting layer it had on entry.
+    /// </summary>
+    private Dictionary<GameObject, int> sortingLayersInArea = new Dictionary<GameObject, int>();
+
 	// Use this for initialization
 	void Start ()
 	{
@@ -68,8 +73,9 @@ public class LayerChangeInArea : MonoBehaviour
 
                 if (other.gameObject.GetComponent<Renderer>() != null)
                 {
-                    // The physics layer id is reused as the sorting layer id here.
-                    other.gameObject.GetComponent<Renderer>().sortingLayerID = toLayerID;
+                    // The sorting layer with the same name as the target layer is used here.
+                    sortingLayersInArea[other.gameObject] = other.gameObject.GetComponent<Renderer>().sortingLayerID;
+                    other.gameObject.GetComponent<Renderer>().sortingLayerID = SortingLayer.NameToID(toLayer);
                     Debug.Log("Mudou o renderer");
                 }
             }
@@ -97,9 +103,10 @@ public class LayerChangeInArea : MonoBehaviour
             other.gameObject.layer = oldLayerID;
             if (other.gameObject.GetComponent<Renderer>() != null)
             {
-                other.gameObject.GetComponent<Renderer>().sortingLayerID = oldLayerID;
+                other.gameObject.GetComponent<Renderer>().sortingLayerID = sortingLayersInArea[other.gameObject];
             }
             collidersInArea.Remove(other.gameObject);
+            sortingLayersInArea.Remove(other.gameObject);
         }
     }
 

@@ -449,8 +449,8 @@ public class PhysicsZoneTests : GameTestBase
 		Assert.Equal(50f, keep.transform.eulerAngles.z, 2);
 	}
 
-	/// <summary>LayerChangeInArea moves solid colliders of its filtered layers to its layer while inside
-	/// and puts their layer back on exit; other layers and triggers keep theirs. DisableCollisionInArea
+	/// <summary>LayerChangeInArea moves solid colliders of its filtered layers to its layer (and their
+	/// renderer to the sorting layer of that name) while inside and puts both back on exit; other layers and triggers keep theirs. DisableCollisionInArea
 	/// joins a solid body inside to each noCollideWith body by one no-collision joint, removed on exit;
 	/// ignored objects get none.</summary>
 	[Fact]
@@ -463,6 +463,7 @@ public class PhysicsZoneTests : GameTestBase
 		{
 			car = Body("Car", 0f, 0f);
 			car.gameObject.layer = cars;
+			car.gameObject.AddComponent<SpriteRenderer>().sortingLayerID = SortingLayer.NameToID("Road");
 			rock = Body("Rock", 0f, 0f);
 			ghost = Body("Ghost", 0f, 0f);
 			ghost.gameObject.layer = cars;
@@ -487,6 +488,7 @@ public class PhysicsZoneTests : GameTestBase
 			EngineHost.TriggerStay(jointArea, c);
 		}
 		Assert.Equal(new[] { passing, 0, cars }, new[] { car.gameObject.layer, rock.gameObject.layer, ghost.gameObject.layer });
+		Assert.Equal(SortingLayer.NameToID("Passing"), car.GetComponent<Renderer>().sortingLayerID);
 		DistanceJoint2D joint = Assert.Single(car.GetComponents<DistanceJoint2D>());
 		Assert.True(joint.connectedBody == wall && !joint.enableCollision && joint.enabled);
 		Assert.Single(rock.GetComponents<DistanceJoint2D>());
@@ -497,6 +499,7 @@ public class PhysicsZoneTests : GameTestBase
 		EngineHost.TriggerExit(jointArea, car);
 		EngineHost.Frame();
 		Assert.Equal(cars, car.gameObject.layer);
+		Assert.Equal(SortingLayer.NameToID("Road"), car.GetComponent<Renderer>().sortingLayerID);
 		Assert.Empty(car.GetComponents<DistanceJoint2D>());
 	}
 

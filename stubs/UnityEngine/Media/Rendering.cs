@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Renderer, SpriteRenderer, Material, MaterialPropertyBlock,
-// Texture, Texture2D, Sprite, TextMesh, Light, RenderSettings, QualitySettings. They hold and answer
+// Texture, Texture2D, Sprite, TextMesh, Light, RenderSettings, SortingLayer, QualitySettings. They hold and answer
 // their values; nothing is drawn and art is a blank placeholder.
 using System.Collections.Generic;
 
@@ -105,6 +105,25 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			ambientLight = DefaultAmbient;
+		}
+	}
+
+	public struct SortingLayer
+	{
+		// Default's id is 0; the game's own names get 1, 2, ... in order of first use.
+		static readonly Dictionary<string, int> ids = new Dictionary<string, int> { { "Default", 0 } };
+
+		public static int NameToID(string name)
+		{
+			lock (ids)
+			{
+				if (!ids.TryGetValue(name, out int id))
+				{
+					id = ids.Count;
+					ids.Add(name, id);
+				}
+				return id;
+			}
 		}
 	}
 
