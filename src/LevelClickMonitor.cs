@@ -73,14 +73,14 @@ public class LevelClickMonitor : MonoBehaviour {
 				Debug.Log("LevelName=" + levelName);
 				if (false == String.IsNullOrEmpty(levelName))
 				{
-					// The menus are switched before the check below, so this also happens for a
+					// The menus are switched only for a level that can be loaded, not for a
 					// level that is coming soon.
-					if (null != this.DisableOnLoadLevel)
+					if ((null != this.DisableOnLoadLevel) && Application.CanStreamedLevelBeLoaded(levelName))
 					{
 						this.DisableOnLoadLevel.enabled = false;
 					}
 					
-					if (null != this.EnableOnLoadLevel)
+					if ((null != this.EnableOnLoadLevel) && Application.CanStreamedLevelBeLoaded(levelName))
 					{
 						this.EnableOnLoadLevel.enabled = true;
 					}

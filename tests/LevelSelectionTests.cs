@@ -199,9 +199,10 @@ public class LevelSelectionTests : GameTestBase
 		Assert.True(groupsGui.enabled);
 		MenuInput.MouseClick(1.5f);
 		Assert.True(chapter.comingSoonAdvise.GetComponent<Renderer>().enabled);
-		Assert.False(groupsGui.enabled);
+		Assert.True(groupsGui.enabled);
 
 		MenuInput.MouseClick(0);
+		Assert.False(groupsGui.enabled);
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Level-1-1-1", 1f));
 	}
 
