@@ -627,9 +627,9 @@ public class Motor : IMotor, IMotorStatus
     {
         get
         {
-            // This returns the seconds elapsed since the turbo started, not the seconds remaining.
+            // This returns the seconds remaining until the turbo ends.
             // It is 0 when broken or when no turbo is active.
-            return (!IsBroken && turboVelocityFactor > TURBO_OFF_FACTOR) ? (Time.realtimeSinceStartup - turboStartMoment) : 0;
+            return (!IsBroken && turboVelocityFactor > TURBO_OFF_FACTOR) ? Mathf.Max(0f, turboDuration - (Time.realtimeSinceStartup - turboStartMoment)) : 0;
         }
     }
 
