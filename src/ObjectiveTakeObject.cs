@@ -82,7 +82,7 @@ public class ObjectiveTakeObject : ObjectiveGeneric
                         }
                         base.OnComplete();
                     }
-                    else
+                    else if (!this.completedThisTime)
                     {
                         this.failed = true;
                         // The rival's horn sounds and the object disappears, showing who took it.
