@@ -19,6 +19,7 @@ public class RotateAndStop : InPlatformBase {
     int[] targetAngles;
     int targetAngleIndex = 0;
     int targetAngle_Z;
+    float rotatedAngle_Z = 0f;
 
     float cycleStartTime;
     float lastTime;
@@ -69,6 +70,7 @@ public class RotateAndStop : InPlatformBase {
         if (resetOnEnable) {
             this.gameObject.transform.localEulerAngles = initialRotation;
             targetAngleIndex = -1;
+            rotatedAngle_Z = 0f;
         }
 
         if (beginRotating) {
@@ -127,8 +129,10 @@ public class RotateAndStop : InPlatformBase {
         ResetTime();
 
         targetAngleIndex++;
-        if (targetAngleIndex > targetAngles.Length-1)
+        if (targetAngleIndex > targetAngles.Length-1) {
             targetAngleIndex = 0;
+            rotatedAngle_Z = 0f;
+        }
 
         targetAngle_Z = targetAngles[targetAngleIndex];
 
@@ -168,14 +172,16 @@ public class RotateAndStop : InPlatformBase {
         
         angleStep.Set(0,0,rotateDegrees_Z * (deltaTime/rotatingInterval));
         
-        newEulerAngles = this.gameObject.transform.localEulerAngles + angleStep;
+        newEulerAngles = this.gameObject.transform.localEulerAngles;
+        rotatedAngle_Z += angleStep.z;
 
         // The angle is clamped to the target so it never overshoots, and waiting starts in the
         // same frame.
-        if (newEulerAngles.z >= targetAngle_Z) {
-            newEulerAngles.z = targetAngle_Z; 
+        if (rotatedAngle_Z >= targetAngle_Z) {
+            rotatedAngle_Z = targetAngle_Z; 
             GoToWaitingState();
         }
+        newEulerAngles.z = initialRotation.z + rotatedAngle_Z;
 
 
         this.gameObject.transform.localEulerAngles = newEulerAngles;
