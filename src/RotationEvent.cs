@@ -8,6 +8,10 @@ public class RotationEvent : MonoBehaviour {
 
     public float afterDegrees = 90;
 
+    private float lastAngle = 0f;
+
+    private float angleTotal = 0f;
+
     public List<ActionGeneric> actions = new List<ActionGeneric>();
 
     void Awake() {
@@ -20,15 +24,20 @@ public class RotationEvent : MonoBehaviour {
 	/// </summary>
 	void OnEnable () {
         angleInitial = this.gameObject.transform.localEulerAngles.z;
+        lastAngle = angleInitial;
+        angleTotal = 0f;
         if (actions.Count == 0)
             this.enabled = false;
 
 	}
 	
 	void Update () {
-	    // This is a plain difference of Euler Z values in the 0 to 360 range, so crossing 0 can
-	    // make the difference jump close to 360.
-	    angleDiff = Mathf.Abs( this.gameObject.transform.localEulerAngles.z - angleInitial);
+	    // The per-frame change of Euler Z is taken as the shortest signed step and summed, so
+	    // crossing 0 does not make the difference jump close to 360.
+	    float angleNow = this.gameObject.transform.localEulerAngles.z;
+	    angleTotal += Mathf.DeltaAngle(lastAngle, angleNow);
+	    lastAngle = angleNow;
+	    angleDiff = Mathf.Abs(angleTotal);
 
         if (angleDiff > afterDegrees)
         {

@@ -382,8 +382,8 @@ public class PhysicsZoneTests : GameTestBase
 	}
 
 	/// <summary>RotateAndStop (on its platform) waits, turns one 90° step over rotatingInterval, waits
-	/// again and turns the next; a RotationEvent on the same object runs its action once when the turn
-	/// passes 100°.</summary>
+	/// again and turns the next, also from a start that is no step; a RotationEvent on the same object
+	/// runs its action once when the turn passes 100°, counting a turn back across 0° as it is.</summary>
 	[Fact]
 	public void ARotatorTurnsStepByStepAndARotationEventFiresOnce()
 	{
@@ -412,6 +412,27 @@ public class PhysicsZoneTests : GameTestBase
 		Assert.Equal(0, act.runs);
 		EngineHost.Frames(75);
 		Assert.Equal(180f, z(), 2);
+		Assert.Equal(1, act.runs);
+
+		// A rotator that starts at 100° turns its 45° step from there; a RotationEvent turned 20°
+		// back across 0° has turned 20°, not 340°.
+		GameObject gate = null, lever = null;
+		EngineHost.Build(() =>
+		{
+			gate = new GameObject("Gate");
+			gate.transform.localEulerAngles = new Vector3(0f, 0f, 100f);
+			RotateAndStop gateRotator = gate.AddComponent<RotateAndStop>();
+			gateRotator.OnlyIn.Add(RuntimePlatform.Android);
+			gateRotator.beginRotating = true;
+			lever = new GameObject("Lever");
+			lever.transform.localEulerAngles = new Vector3(0f, 0f, 10f);
+			lever.AddComponent<RotationEvent>().actions.Add(act);
+		});
+		EngineHost.Frame();
+		Assert.InRange(gate.transform.localEulerAngles.z, 100f, 102f);
+		lever.transform.localEulerAngles = new Vector3(0f, 0f, -10f);
+		EngineHost.Frames(70);
+		Assert.Equal(145f, gate.transform.localEulerAngles.z, 2);
 		Assert.Equal(1, act.runs);
 	}
 

@@ -44,5 +44,14 @@ namespace UnityEngine
 			return Clamp01((value - from) / (to - from));
 		}
 
+		// The shortest signed turn from current to target, in degrees between -180 and 180.
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = (target - current) % 360f;
+			if (delta > 180f) delta -= 360f;
+			if (delta < -180f) delta += 360f;
+			return delta;
+		}
+
 	}
 }
