@@ -550,7 +550,7 @@ public abstract class IJoystick : GUI_BASE
             }
         }
         else if (command.Accelerator || command.Reverse || command.Horn ||
-                 command.Brake || command.DoorAction || command.Turbo)
+                 (command.Brake && !holdBrakeTillPlayersReady) || command.DoorAction || command.Turbo)
         {
             ProcessJoystickUsed();
         }
