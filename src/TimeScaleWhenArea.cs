@@ -26,6 +26,7 @@ public class TimeScaleWhenArea : MonoBehaviour {
 	public float timeScale_Normal = 1f;
 	private float inAreaTime = 0f;
 	private float outAreaTime = 0f;
+	private float outStartTimeScale = 1f;
 	private bool enteringArea = false;
 	private bool exitingArea = false;
 
@@ -82,7 +83,7 @@ public class TimeScaleWhenArea : MonoBehaviour {
 			// Mesma roda, só que ao contrário
 			float timeCalculatedPercent = Mathf.Min ((Time.realtimeSinceStartup - outAreaTime) / outChangingTime, 1f);
 			// For example target 0.2, normal 1, 50% gives 0.6 on the way out.
-			float newTimeScale = targetTimeScale + (timeScale_Normal - targetTimeScale) * timeCalculatedPercent;
+			float newTimeScale = outStartTimeScale + (timeScale_Normal - outStartTimeScale) * timeCalculatedPercent;
 			newTimeScale = Mathf.Min(newTimeScale, timeScale_Normal);
 			Time.timeScale = newTimeScale;
 			Time.fixedDeltaTime = newTimeScale / applyFPS;
@@ -132,6 +133,7 @@ public class TimeScaleWhenArea : MonoBehaviour {
 	private void EndingEffect () {
 		inAreaTime = 0;
 		outAreaTime = Time.realtimeSinceStartup;
+		outStartTimeScale = Time.timeScale;
 		enteringArea = false;
 		exitingArea = true;
 	}

@@ -41,6 +41,13 @@ public class TimeScaleTests : GameTestBase
 		EngineHost.Frames(31);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1f / 30f, Time.fixedDeltaTime, 5);
+
+		// Leaving halfway down ramps back up from the scale reached, with no drop to the target.
+		EngineHost.TriggerEnter(areaCollider, carCollider);
+		EngineHost.Frames(30);
+		EngineHost.TriggerExit(areaCollider, carCollider);
+		EngineHost.Frame();
+		Assert.InRange(Time.timeScale, 0.6f, 0.62f);
 	}
 
 	[Fact]
