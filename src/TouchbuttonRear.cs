@@ -12,6 +12,8 @@ public class TouchbuttonRear : MonoBehaviour
 	
 	private JointMotor2D motor;
 	
+	private int fingerId = -1;
+	
 	
 	// Update is called once per frame
 	void Update () 
@@ -22,10 +24,11 @@ public class TouchbuttonRear : MonoBehaviour
 		{
 			for (int i = 0;  i < Input.touchCount; i++) 
 			{
-				if(GetComponent<GUITexture>().HitTest((Vector3)Input.GetTouch(i).position))
+				if(GetComponent<GUITexture>().HitTest((Vector3)Input.GetTouch(i).position) || Input.GetTouch(i).fingerId == fingerId)
 				{
 					if(Input.GetTouch(i).phase == TouchPhase.Began)
 					{	
+						fingerId = Input.GetTouch(i).fingerId;
 						motor = new JointMotor2D();
 						motor.maxMotorTorque = 3000f;		
 						// Negative speed, opposite to the throttle button's 2000.
@@ -43,8 +46,9 @@ public class TouchbuttonRear : MonoBehaviour
 							jointTrackerBack.useMotor = true;
 						}
 					}
-					if(Input.GetTouch(i).phase == TouchPhase.Ended)
+					if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
 					{
+						fingerId = -1;
 						if(null != jointTrackerFront)
 						{
 							jointTrackerFront.useMotor = false;
