@@ -65,6 +65,9 @@ public class UpdateScaleByDistance : MonoBehaviour {
         // the end position and scale; with a min of 0 and max of 10, a distance of 5 gives 0.5.
         currentFactor = Mathf.InverseLerp(minDistance, maxDistance, currentDistance);
 
+        if (!Application.isPlaying && !applyOnEditor)
+            return;
+
         this.gameObject.transform.localPosition = Vector3.Lerp(positionMin, positionMax, currentFactor);
         this.gameObject.transform.localScale = Vector3.Lerp(scaleMin, scaleMax, currentFactor);
     }
