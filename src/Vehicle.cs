@@ -272,6 +272,7 @@ public class Vehicle : IVehicle, IVehicleInfo
 			flagBraking = false;
 			
 			currentBrakeFactor = 0f;
+			previousBrakeFactor = 0f;
 		}
 
 		// Releasing the brake also frees the hand brake, so holding a vehicle still needs

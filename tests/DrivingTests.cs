@@ -125,6 +125,18 @@ public class DrivingTests : GameTestBase
 		Assert.Equal(0, motor.TurboCount);
 		Assert.False(front.useMotor);
 		Assert.False(pilot.vehicle.chassi.brakeLight.GetComponent<Renderer>().enabled);
+
+		// Frames long enough to brake fully at once: a second full brake after a release still
+		// drives the brake wheels.
+		Touch(Brake);
+		EngineHost.Frames(2, 0.5f);
+		float fullBrake = front.motor.maxMotorTorque;
+		Touch(Accelerate);
+		EngineHost.Frame();
+		Touch(Brake);
+		EngineHost.Frame(0.5f);
+		Assert.True(front.useMotor);
+		Assert.Equal(fullBrake, front.motor.maxMotorTorque);
 	}
 
 	[Fact]
