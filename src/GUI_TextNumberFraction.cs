@@ -133,14 +133,14 @@ public class GUI_TextNumberFraction : GUI_TextImage
 	{
 		if(GameFlags.showObjectivesInfo)
 		{
-			for(int i=0; i < this.textureDigit1List.Count; i++)
+			for(int i=0; i < this.textureDigit1List.Count && i < this.numberOfDigits; i++)
 			{
 				GUI.DrawTexture(rectChars[i], textureDigit1List[i], ScaleMode.StretchToFill);	
 			}
 			//---------------------------
 			GUI.DrawTexture(rectChars[this.numberOfDigits], textureSeparator, ScaleMode.StretchToFill);				
 			//---------------------------
-			for(int i=0; i < this.textureDigit2List.Count; i++)
+			for(int i=0; i < this.textureDigit2List.Count && i < this.numberOfDigits; i++)
 			{
 				this.indexRetangle = i + this.numberOfDigits + 1;
 				GUI.DrawTexture(rectChars[indexRetangle], textureDigit2List[i], ScaleMode.StretchToFill);	
