@@ -12,6 +12,8 @@ public class TouchbuttonTrhottle : MonoBehaviour
 	
 	private JointMotor2D motor;
 	
+	private int fingerId = -1;
+	
 	
 	// Update is called once per frame
 	void Update () 
@@ -20,10 +22,11 @@ public class TouchbuttonTrhottle : MonoBehaviour
 		{
 			for (int i = 0;  i < Input.touchCount; i++) 
 			{
-				if(GetComponent<GUITexture>().HitTest((Vector3)Input.GetTouch(i).position))
+				if(GetComponent<GUITexture>().HitTest((Vector3)Input.GetTouch(i).position) || Input.GetTouch(i).fingerId == fingerId)
 				{
 					if(Input.GetTouch(i).phase == TouchPhase.Began)
 					{	
+						fingerId = Input.GetTouch(i).fingerId;
 						motor = new JointMotor2D();
 						motor.maxMotorTorque = 3000f;		
 						// Positive speed, opposite to the rear button's -2000.
@@ -40,8 +43,9 @@ public class TouchbuttonTrhottle : MonoBehaviour
 						}
 					}
 					// Only useMotor is cleared on release; the joint keeps the last motor values.
-					if(Input.GetTouch(i).phase == TouchPhase.Ended)
+					if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
 					{
+						fingerId = -1;
 						if(null != jointTrackerFront)
 						{
 							jointTrackerFront.useMotor = false;

@@ -292,5 +292,12 @@ public class DrivingTests : GameTestBase
 		TouchLevel.Touch(TouchPhase.Ended, new Vector2(400, 240));
 		EngineHost.Frame();
 		Assert.False(trackFront.useMotor || trackBack.useMotor);
+
+		// A finger that slides off the button before it lifts frees the tracks too.
+		TouchLevel.Touch(TouchPhase.Began, new Vector2(400, 240));
+		EngineHost.Frame();
+		TouchLevel.Touch(TouchPhase.Ended, new Vector2(50, 50));
+		EngineHost.Frame();
+		Assert.False(trackFront.useMotor || trackBack.useMotor);
 	}
 }
