@@ -178,7 +178,7 @@ public abstract class ObjectiveGeneric : MonoBehaviour
 
     public static int GetCompletedCount(List<ObjectiveGeneric> objectiveList)
     {
-        int num = 0;
+        int count = 0;
         using (List<ObjectiveGeneric>.Enumerator enumerator = objectiveList.GetEnumerator())
         {
             while (enumerator.MoveNext())
@@ -188,10 +188,10 @@ public abstract class ObjectiveGeneric : MonoBehaviour
                 // 0.
                 if (current.objectiveInfo.completed)
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        return num;
+        return count;
     }
 }

@@ -48,8 +48,8 @@ public class ObjectiveTakeObject : ObjectiveGeneric
         {
             // Frame-rate independent: at 180 degrees per second and 0.5 s delta, the object turns
             // 90 degrees.
-            float num = Time.deltaTime * this.rotateAnglePerSecond;
-            base.gameObject.transform.Rotate(this.rotateAxis, num);
+            float angle = Time.deltaTime * this.rotateAnglePerSecond;
+            base.gameObject.transform.Rotate(this.rotateAxis, angle);
         }
     }
 
@@ -69,10 +69,10 @@ public class ObjectiveTakeObject : ObjectiveGeneric
             }
             else
             {
-                CharacterMember component = other.gameObject.GetComponent<CharacterMember>();
+                CharacterMember member = other.gameObject.GetComponent<CharacterMember>();
                 // Contact with a member of another pilot counts only when OnlyMainPilot is off.
                 // Bodies with no pilot are ignored.
-                if (null != component && null != component.pilot && component.pilot != this.pilot && !this.OnlyMainPilot)
+                if (null != member && null != member.pilot && member.pilot != this.pilot && !this.OnlyMainPilot)
                 {
                     if (this.anyPilot)
                     {
@@ -86,14 +86,14 @@ public class ObjectiveTakeObject : ObjectiveGeneric
                     {
                         this.failed = true;
                         // The rival's horn sounds and the object disappears, showing who took it.
-                        this.ObjectTakedAnimation(component.pilot);
+                        this.ObjectTakedAnimation(member.pilot);
                     }
                 }
             }
             // A destroyer matching this object's name fails the objective, even when the same
             // contact also touched a pilot.
-            ObjetiveTakeItDestroyer component2 = other.gameObject.GetComponent<ObjetiveTakeItDestroyer>();
-            if (null != component2 && component2.HasToDestroy(base.gameObject.name))
+            ObjetiveTakeItDestroyer destroyer = other.gameObject.GetComponent<ObjetiveTakeItDestroyer>();
+            if (null != destroyer && destroyer.HasToDestroy(base.gameObject.name))
             {
                 this.ObjectiveFailureAnimation();
             }
@@ -129,10 +129,10 @@ public class ObjectiveTakeObject : ObjectiveGeneric
 
     private void TurnInvisible()
     {
-        Renderer component = base.gameObject.GetComponent<Renderer>();
-        if (component != null)
+        Renderer renderer = base.gameObject.GetComponent<Renderer>();
+        if (renderer != null)
         {
-            component.enabled = false;
+            renderer.enabled = false;
         }
     }
 
