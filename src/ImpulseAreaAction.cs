@@ -55,8 +55,7 @@ public class ImpulseAreaAction : ActionWithObjectsInArea
                 mainBodyLocalDirectionMax.Normalize();
                 
                 Vector2 resultMain = MyMath.Random(mainBodyLocalDirectionMin, mainBodyLocalDirectionMax);
-                Vector3 vector3 = (Vector3)resultMain;
-                Vector2 worldDirection = gameObject.transform.TransformDirection(vector3);
+                Vector2 worldDirection = gameObject.transform.TransformDirection(resultMain);
                 // The own-body push uses applyForceMax scaled by mainBodyForceFactor. With 1000
                 // and 0.9 the force is 900.
                 Vector2 forceFinal = (worldDirection * applyForceMax) * mainBodyForceFactor;

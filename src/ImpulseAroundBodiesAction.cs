@@ -70,13 +70,12 @@ public class ImpulseAroundBodiesAction : ActionGeneric
 
 
             Vector2 result = MyMath.Random(mainBodyLocalDirectionMin, mainBodyLocalDirectionMax);
-            Vector3 vector3 = (Vector3)result;
 
             // The direction is made local to parentBodyConsidered when it is set, otherwise local
             // to this object.
             GameObject body = parentBodyConsidered != null ? parentBodyConsidered: this.gameObject;
 
-            Vector2 worldDirection = body.transform.TransformDirection(vector3);
+            Vector2 worldDirection = body.transform.TransformDirection(result);
 
 
             // Exposed in the Inspector to inspect the last computed direction.
