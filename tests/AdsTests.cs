@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>J23: the ads (GameMessaging to the AdMob banner and interstitial over the ad stand-in) and
+/// <summary>The ads (GameMessaging to the AdMob banner and interstitial over the ad stand-in) and
 /// the commercial offer of a level (rewarded video).</summary>
 public class AdsTests : GameTestBase
 {

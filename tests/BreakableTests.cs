@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J15: breakables and damage, hit through the collision and trigger messages.</summary>
+/// <summary>Breakables and damage, hit through the collision and trigger messages.</summary>
 public class BreakableTests : GameTestBase
 {
 	static GameObject Body(string name, float x = 0f, float mass = 1f)

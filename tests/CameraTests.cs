@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J19 cameras: the level camera's views switched by CameraController, camera zones, the
+/// <summary>Cameras: the level camera's views switched by CameraController, camera zones, the
 /// aspect helpers, the chasers and the story camera with its skip.</summary>
 public class CameraTests : GameTestBase
 {

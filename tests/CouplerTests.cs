@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J14: a male coupler meeting a matching female joins them with a joint; the winch button
+/// <summary>A male coupler meeting a matching female joins them with a joint; the winch button
 /// and the chain release them.</summary>
 public class CouplerTests : GameTestBase
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J18 creatures and weather: the owl (Coruja) driven by its sensor, contacts and time; the
+/// <summary>Creatures and weather: the owl (Coruja) driven by its sensor, contacts and time; the
 /// bird's flight (Voar); the rain sensor.</summary>
 public class CreatureTests : GameTestBase
 {

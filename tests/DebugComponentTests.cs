@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J29: the debug and test components, built as a test scene holds them.</summary>
+/// <summary>The debug and test components, built as a test scene holds them.</summary>
 public class DebugComponentTests : GameTestBase
 {
 	static T Add<T>(string name, float x = 0f, float y = 0f) where T : Component

@@ -47,7 +47,7 @@ public static class TouchLevel
 	}
 }
 
-/// <summary>J08: the joysticks, the pilot, the vehicle and the motor end in the wheel joints' motors.</summary>
+/// <summary>The joysticks, the pilot, the vehicle and the motor end in the wheel joints' motors.</summary>
 public class DrivingTests : GameTestBase
 {
 	static readonly Vector2 Accelerate = new Vector2(700, 50), Brake = new Vector2(400, 40), Reverse = new Vector2(100, 50), Turbo = new Vector2(700, 200);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J27: the editor tools, run as the editor runs [ExecuteInEditMode] components in edit mode
+/// <summary>The editor tools, run as the editor runs [ExecuteInEditMode] components in edit mode
 /// (EngineHost.EditMode: Application.isEditor, platform WindowsEditor).</summary>
 public class EditorToolsTests : GameTestBase
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
 
-/// <summary>J20 effects, audio and backdrop: skidding and rolling effects from the wheels' spin and
+/// <summary>Effects, audio and backdrop: skidding and rolling effects from the wheels' spin and
 /// surface, music players and sensors, the audio listener and mixer, colour, light and animation
 /// helpers, the day-period look of the lamps and the background loader.</summary>
 public class EffectsAudioTests : GameTestBase

@@ -6,7 +6,7 @@ using Geek.Keys;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J16 level scripting: triggers run the ActionGeneric actions they hold, conditions answer
+/// <summary>Level scripting: triggers run the ActionGeneric actions they hold, conditions answer
 /// from their inputs, timers and game-event switches turn their objects on and off.</summary>
 public class LevelScriptingTests : GameTestBase
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17 physics gadgets and zones: forces, impulses, velocities, gravity, layers and joint
+/// <summary>Physics gadgets and zones: forces, impulses, velocities, gravity, layers and joint
 /// changes on the bodies the trigger messages and areas hand them; lifts, rotators, doors and lids.</summary>
 public class PhysicsZoneTests : GameTestBase
 {

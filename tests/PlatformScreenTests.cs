@@ -3,7 +3,7 @@ using AlnoRo.Platform;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J26 platform and screen: the InPlatform components on the device's platform (Android),
+/// <summary>Platform and screen: the InPlatform components on the device's platform (Android),
 /// the screen orientation, the quality level and the scale updater.</summary>
 public class PlatformScreenTests : GameTestBase
 {

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J28: the plugin receivers. The platform plugin's SendMessage(object, method, string) arrives as
+/// <summary>The plugin receivers. The platform plugin's SendMessage(object, method, string) arrives as
 /// EngineHost.Send. AmazonUnityReceiver is compiled only with UNITY_STORE_AMAZON, which the build doesn't
 /// define, so GoogleUnityReceiver is the receiver there is.</summary>
 public class PluginReceiverTests : GameTestBase

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>J22: the store (TelleVia.Store.Logic over the billing stand-in), its buy buttons and the
+/// <summary>The store (TelleVia.Store.Logic over the billing stand-in), its buy buttons and the
 /// components that read the items bought.</summary>
 public class StoreTests : GameTestBase
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J21: slow motion and time scale.</summary>
+/// <summary>Slow motion and time scale.</summary>
 public class TimeScaleTests : GameTestBase
 {
 	[Fact]

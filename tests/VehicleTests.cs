@@ -154,7 +154,7 @@ public static class VehicleParts
 }
 
 
-/// <summary>J13: the constructors build a vehicle from the part prefabs of the available versions.</summary>
+/// <summary>The constructors build a vehicle from the part prefabs of the available versions.</summary>
 public class VehicleTests : GameTestBase
 {
 	static readonly LevelKey Level = new LevelKey(GameModule.SinglePlayer) { chapterID = 1, groupID = "1", levelID = "2" };
