@@ -73,18 +73,6 @@ public class LevelClickMonitor : MonoBehaviour {
 				Debug.Log("LevelName=" + levelName);
 				if (false == String.IsNullOrEmpty(levelName))
 				{
-					// The menus are switched only for a level that can be loaded, not for a
-					// level that is coming soon.
-					if ((null != this.DisableOnLoadLevel) && Application.CanStreamedLevelBeLoaded(levelName))
-					{
-						this.DisableOnLoadLevel.enabled = false;
-					}
-					
-					if ((null != this.EnableOnLoadLevel) && Application.CanStreamedLevelBeLoaded(levelName))
-					{
-						this.EnableOnLoadLevel.enabled = true;
-					}
-					
 					// A level that cannot be loaded shows the coming soon notice for two seconds.
 					if (false == Application.CanStreamedLevelBeLoaded(levelName))
 					{
@@ -92,6 +80,17 @@ public class LevelClickMonitor : MonoBehaviour {
 					}
 					else
 					{
+						// The menus are switched only for a level that can be loaded.
+						if (null != this.DisableOnLoadLevel)
+						{
+							this.DisableOnLoadLevel.enabled = false;
+						}
+						
+						if (null != this.EnableOnLoadLevel)
+						{
+							this.EnableOnLoadLevel.enabled = true;
+						}
+						
 						SceneManager.LoadSceneUsingLoader(levelName);
 					}
 				}
