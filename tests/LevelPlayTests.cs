@@ -181,39 +181,46 @@ public static class LevelScene
 		Menu.enabled = false;
 		Paused = menu.AddComponent<GameMenu_Paused>();
 		Paused.enabled = false;
-		Paused.gameMenu = Menu;
-		Paused.helperComplementText = Digits<GUI_TextNumber>(new GameObject("HelperText"));
-		Menu.menu_paused = Paused;
-		Menu.cameraController = Cameras;
-		Menu.texturePause = Menu.textureResume = Menu.textureNextLevel = Menu.textureTryAgain = Tex();
-		Menu.textureTryAgainPaused = Menu.textureAudio0 = Menu.textureAudio1 = Menu.textureExit = Tex();
-		Menu.textureFinishPlaque = Menu.textureBoardInfo = Tex();
-		Menu.AudioListenerPause = new GameObject("PauseListener").AddComponent<AudioListener>();
-		Menu.AudioSourcePlaying = menu.AddComponent<AudioSource>();
-		Menu.AudioSourceFinish = new GameObject("FinishMusic").AddComponent<AudioSource>();
-		Paused.obj1_TextNumber_current = Menu.obj1_TextNumber_current = Digits<GUI_TextNumberFraction>(new GameObject("Obj1Text"));
-		Paused.obj2_TextNumber_current = Menu.obj2_TextNumber_current = Digits<GUI_TextNumberFraction>(new GameObject("Obj2Text"));
-		Paused.obj3_TextNumber_current = Menu.obj3_TextNumber_current = Digits<GUI_TextNumberFraction>(new GameObject("Obj3Text"));
+		FillMenus(menu, Menu, Paused, Cameras);
+		// Buttons in GUI coordinates (800x480): pause and try again on top, results at the bottom.
+		Menu.buttonSizeApparent_Pause = new Rect(0, 0, 60, 60);
+		Menu.buttonSizeApparent_TryAgain = new Rect(100, 0, 60, 60);
+		Paused.objective1_Apparent = new Rect(300, 50, 60, 60);
+		Paused.objective2_Apparent = new Rect(400, 50, 60, 60);
+		Paused.objective3_Apparent = new Rect(500, 50, 60, 60);
+		// Exit and audio slide in to the left margin (10).
+		Paused.buttonSizeApparent_Exit = new Rect(10, 300, 60, 60);
+		Paused.buttonSizeApparent_Audio = new Rect(10, 380, 60, 60);
+	}
+
+	/// <summary>What a level's GameMenu and GameMenu_Paused hold: each other, the camera, textures,
+	/// sounds, objective numbers, result stars, and the results and pause buttons (800x480).</summary>
+	public static void FillMenus(GameObject menu, GameMenu gameMenu, GameMenu_Paused paused, CameraController cameras)
+	{
+		paused.gameMenu = gameMenu;
+		paused.helperComplementText = Digits<GUI_TextNumber>(new GameObject("HelperText"));
+		gameMenu.menu_paused = paused;
+		gameMenu.cameraController = cameras;
+		gameMenu.texturePause = gameMenu.textureResume = gameMenu.textureNextLevel = gameMenu.textureTryAgain = Tex();
+		gameMenu.textureTryAgainPaused = gameMenu.textureAudio0 = gameMenu.textureAudio1 = gameMenu.textureExit = Tex();
+		gameMenu.textureFinishPlaque = gameMenu.textureBoardInfo = Tex();
+		gameMenu.AudioListenerPause = new GameObject("PauseListener").AddComponent<AudioListener>();
+		gameMenu.AudioSourcePlaying = menu.AddComponent<AudioSource>();
+		gameMenu.AudioSourceFinish = new GameObject("FinishMusic").AddComponent<AudioSource>();
+		paused.obj1_TextNumber_current = gameMenu.obj1_TextNumber_current = Digits<GUI_TextNumberFraction>(new GameObject("Obj1Text"));
+		paused.obj2_TextNumber_current = gameMenu.obj2_TextNumber_current = Digits<GUI_TextNumberFraction>(new GameObject("Obj2Text"));
+		paused.obj3_TextNumber_current = gameMenu.obj3_TextNumber_current = Digits<GUI_TextNumberFraction>(new GameObject("Obj3Text"));
 		for (int i = 0; i < 3; i++)
 		{
 			GUIAnimated star = new GameObject("Star" + i).AddComponent<GUIAnimated>();
 			star.textures.Add(Tex());
 			star.usingExternalCall = true;
-			Menu.guiEstrelasObj[i] = star;
+			gameMenu.guiEstrelasObj[i] = star;
 		}
-		// Buttons in GUI coordinates (800x480): pause and try again on top, results at the bottom.
-		Menu.buttonSizeApparent_Pause = new Rect(0, 0, 60, 60);
-		Menu.buttonSizeApparent_TryAgain = new Rect(100, 0, 60, 60);
-		Menu.buttonSizeApparent_Exit = new Rect(200, 400, 60, 60);
-		Menu.buttonSizeApparent_NextLevel = new Rect(700, 400, 60, 60);
-		Paused.objective1_Apparent = new Rect(300, 50, 60, 60);
-		Paused.objective2_Apparent = new Rect(400, 50, 60, 60);
-		Paused.objective3_Apparent = new Rect(500, 50, 60, 60);
-		Paused.buttonSizeApparent_Resume = new Rect(300, 200, 60, 60);
-		Paused.buttonSizeApparent_TryAgain = new Rect(400, 200, 60, 60);
-		// Exit and audio slide in to the left margin (10).
-		Paused.buttonSizeApparent_Exit = new Rect(10, 300, 60, 60);
-		Paused.buttonSizeApparent_Audio = new Rect(10, 380, 60, 60);
+		gameMenu.buttonSizeApparent_Exit = new Rect(200, 400, 60, 60);
+		gameMenu.buttonSizeApparent_NextLevel = new Rect(700, 400, 60, 60);
+		paused.buttonSizeApparent_Resume = new Rect(300, 200, 60, 60);
+		paused.buttonSizeApparent_TryAgain = new Rect(400, 200, 60, 60);
 	}
 
 	/// <summary>Runs frames until the controls are ready (the intro camera tour is over).</summary>

@@ -190,31 +190,8 @@ public static class ModuleLevel
 		Paused = players == 2 ? menu.AddComponent<GameMenu_Paused2P>() : menu.AddComponent<GameMenu_Paused>();
 		Menu.enabled = Paused.enabled = false;
 		Menu.processKeys = true;
-		Paused.gameMenu = Menu;
-		Paused.helperComplementText = LevelScene.Digits<GUI_TextNumber>(new GameObject("HelperText"));
 		Paused.audioListenerUpdater = menu.AddComponent<AudioListenerUpdater>();
-		Menu.menu_paused = Paused;
-		Menu.cameraController = Cameras[0];
-		Menu.texturePause = Menu.textureResume = Menu.textureNextLevel = Menu.textureTryAgain = LevelScene.Tex();
-		Menu.textureTryAgainPaused = Menu.textureAudio0 = Menu.textureAudio1 = Menu.textureExit = LevelScene.Tex();
-		Menu.textureFinishPlaque = Menu.textureBoardInfo = LevelScene.Tex();
-		Menu.AudioListenerPause = new GameObject("PauseListener").AddComponent<AudioListener>();
-		Menu.AudioSourcePlaying = menu.AddComponent<AudioSource>();
-		Menu.AudioSourceFinish = new GameObject("FinishMusic").AddComponent<AudioSource>();
-		Paused.obj1_TextNumber_current = Menu.obj1_TextNumber_current = LevelScene.Digits<GUI_TextNumberFraction>(new GameObject("Obj1Text"));
-		Paused.obj2_TextNumber_current = Menu.obj2_TextNumber_current = LevelScene.Digits<GUI_TextNumberFraction>(new GameObject("Obj2Text"));
-		Paused.obj3_TextNumber_current = Menu.obj3_TextNumber_current = LevelScene.Digits<GUI_TextNumberFraction>(new GameObject("Obj3Text"));
-		for (int i = 0; i < 3; i++)
-		{
-			GUIAnimated star = new GameObject("Star" + i).AddComponent<GUIAnimated>();
-			star.textures.Add(LevelScene.Tex());
-			star.usingExternalCall = true;
-			Menu.guiEstrelasObj[i] = star;
-		}
-		Menu.buttonSizeApparent_Exit = new Rect(200, 400, 60, 60);
-		Menu.buttonSizeApparent_NextLevel = new Rect(700, 400, 60, 60);
-		Paused.buttonSizeApparent_Resume = new Rect(300, 200, 60, 60);
-		Paused.buttonSizeApparent_TryAgain = new Rect(400, 200, 60, 60);
+		LevelScene.FillMenus(menu, Menu, Paused, Cameras[0]);
 		Paused.buttonSizeApparent_Exit = new Rect(500, 200, 60, 60);
 		Paused.buttonSizeApparent_Audio = new Rect(600, 200, 60, 60);
 		if (players == 2)
