@@ -42,8 +42,8 @@ public class MusicChange : MonoBehaviour
             if (audioSource != null)
             {
                 audioSource.pitch = newPitch;
-                // Scaled by the master option; e.g. 0.8 with master 0.5 gives 0.4.
-                audioSource.volume = newVolume * GameData.PlayerOptions.volume.Master;
+                // Scaled by the music option, as MusicPlayerOnPlay does; e.g. 0.8 with music 0.5 gives 0.4.
+                audioSource.volume = newVolume * GameData.PlayerOptions.volume.Music;
                 // Only one action runs, with stop winning over pause and pause over play.
                 if (stop)
                     audioSource.Stop();

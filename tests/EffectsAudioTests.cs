@@ -264,11 +264,11 @@ public class EffectsAudioTests : GameTestBase
 	}
 
 	/// <summary>Music sensors answer only the pilot member they name, once: the accelerator raises the
-	/// pitch; the change sets pitch, volume (times the master volume) and pauses, then goes away.</summary>
+	/// pitch; the change sets pitch, volume (times the music volume) and pauses, then goes away.</summary>
 	[Fact]
 	public void MusicSensorsChangeTheMusicOnceWhenTheirPilotEnters()
 	{
-		GameData.PlayerOptions.volume.Master = 0.5f;
+		GameData.PlayerOptions.volume.Music = 0.5f;
 		AudioSource music = null;
 		Collider2D head = null, stranger = null, fastArea = null, changeArea = null;
 		MusicChange change = null;
