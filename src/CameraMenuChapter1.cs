@@ -40,8 +40,9 @@ public class CameraMenuChapter1 : CameraMenu_Base {
 		
 	}
 	
-	void OnDestroy() 
+	protected override void OnDestroy() 
 	{
+		base.OnDestroy();
 		try
 		{
 			

@@ -37,7 +37,7 @@ public abstract class CameraMenu_Base : IWorker {
         this.SignEvents();
 	}
 	
-	void OnDestroy() 
+	protected virtual void OnDestroy() 
 	{
 		this.UnsignEvents();
 	}

@@ -115,9 +115,13 @@ public class LevelSelectionTests : GameTestBase
 		EngineHost.Frames(30);
 		Assert.Equal(GameRules.ChaptersMenuScene, Application.loadedLevelName);
 
+		CameraMenuChapter1 levelCamera = GameObject.Find("LevelCamera").GetComponent<CameraMenuChapter1>();
 		MenuInput.Tap(0);
 		Assert.Equal("Loader", Application.loadedLevelName);
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Level-1-1-1", 1f));
+
+		PresentationEvents.Trigger_OnMenusEnable(false);
+		Assert.True(levelCamera.menuEnable);
 	}
 
 	[Theory]
